@@ -1,0 +1,97 @@
+using UnityEngine;
+
+public class EnemyRocket : MonoBehaviour {
+    bool isMoving;
+    bool playOnce;
+    float speed ;
+    float power;
+    float radius;
+    float homingSensitivity;
+    public bool IsGuidedMissile;
+    public GameObject Myplayer ;
+    public GameObject Explosion;
+    SoundManager soundManager;
+    GameManager gameManager;
+
+    // Use this for initialization
+    void Start () {
+        isMoving = true;
+        speed = 110f;
+        power = 400f;
+        radius = 15f;
+        Myplayer = GameObject.FindGameObjectWithTag("Player");
+        transform.LookAt(Myplayer.transform.position);
+        Invoke("DestroyMissile", 6);
+        homingSensitivity = 15f;
+        soundManager = FindObjectOfType<SoundManager>();
+        gameManager = FindObjectOfType<GameManager>();
+        playOnce = true;
+    }
+
+    // Update is called once per frame
+    void Update () {
+        if (isMoving) {
+
+            if (IsGuidedMissile)
+            {
+                //Implements Guided Missile Behavior
+                var targetDirection = Myplayer.transform.position - transform.position;
+                //Rotates towards the Player
+                var newLook = Quaternion.LookRotation(targetDirection);
+                transform.rotation = Quaternion.Slerp(transform.rotation, newLook, homingSensitivity * Time.deltaTime);
+                if (playOnce)
+                {
+                    playOnce = false;
+                    soundManager.PlayMissileAlertSound(1);
+                    gameManager.MissileAlertImg.SetActive(true);
+                }
+            }
+                transform.Translate(Vector3.forward * Time.deltaTime * speed);
+
+        }
+    }
+
+    void OnCollisionEnter(Collision other) {
+        if (other.gameObject.tag != "targettimer")
+        {
+            DestroyMissile();
+        }
+    }
+
+    void OnTriggerEnter(Collider other)
+    {
+        if (other.gameObject.tag != "targettimer")
+        {
+            DestroyMissile();
+        }
+    }
+
+    void DestroyMissile() {
+        isMoving = false;
+        gameObject.GetComponent<AudioSource>().Stop();
+        FindObjectOfType<SoundManager>().PlayBlastSound(gameObject.transform);
+
+        Vector3 explosionPos = transform.position;
+        Destroy(gameObject, 0.5f);
+        Instantiate(Explosion, transform.position, Quaternion.identity);
+        gameObject.GetComponent<Rigidbody>().Sleep();
+        gameObject.GetComponent<BoxCollider>().enabled = false;
+        gameObject.transform.GetChild(0).transform.gameObject.SetActive(false);
+        gameObject.transform.GetChild(1).transform.gameObject.SetActive(false);
+        var warningSounds = GameObject.FindGameObjectsWithTag("enemymissile");
+        IsGuidedMissile = false;
+        bool FoundNotMissile = false;
+        for (int i = 0; i < warningSounds.Length; i++)
+        {
+            if (warningSounds[i].GetComponent<EnemyRocket>().IsGuidedMissile)
+            {
+                FoundNotMissile = true;
+            }
+        }
+        if (FoundNotMissile == false)
+        {
+            soundManager.PlayMissileAlertSound(0);
+            gameManager.MissileAlertImg.SetActive(false);
+        }
+    }
+}
