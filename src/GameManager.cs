@@ -163,6 +163,7 @@ public class GameManager : MonoBehaviour {
         playerHealthSlider.maxValue = valuesSettingScript.GetPlayerHealth ();
         EmergencyRepairTxt.text = PlayerPrefs.GetInt ("repair").ToString();
         SettingEnemiesCounter ();
+        messageTxt.text = MissionMessages (MainMenuManagerNew.SelectedLevel);
 		if (TotalAllies > 0) {
 			TargetName [IndexToActivateTxt] = "Allies";
 			IndexToDisplayTxt [IndexToActivateTxt] = 0;
@@ -740,8 +741,8 @@ public class GameManager : MonoBehaviour {
 			break;
 		case 6:
 			soundManager.PlayButtonSound ();
-			heliController.UpDown = Input.acceleration.x;
-			heliController.LeftRight = Input.acceleration.y;
+			heliController.UpDown = Input.acceleration.y;
+			heliController.LeftRight = Input.acceleration.x;
 			break;
 		case 7:
 			heliWeapons.isMachineGunFire = true;

@@ -623,6 +623,10 @@ public class HeliController : MonoBehaviour
                 gameManager.RequiredSupples -= 1;
             }
         }
+        else if (other.gameObject.name == "ring")
+        {
+            gameManager.ChangeActiveRing();
+        }
     }
 
 }

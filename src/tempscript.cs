@@ -13,7 +13,7 @@ public class tempscript : MonoBehaviour {
 	void Update ()
     {   
         print(Vector3.up);
-        gameObject.transform.RotateAround(new Vector3 (cube.transform.position.x, cube.transform.position.x, cube.transform.position.z), Vector3.up, Time.deltaTime * 50f);
+        gameObject.transform.RotateAround(new Vector3 (cube.transform.position.x, cube.transform.position.y, cube.transform.position.z), Vector3.up, Time.deltaTime * 50f);
         gameObject.transform.LookAt( new Vector3(cube.transform.position.x, cube.transform.position.y + 2, cube.transform.position.z));
 
     }
