@@ -17,6 +17,7 @@ namespace UnityEngine
         static readonly List<MonoBehaviour> pendingAwake = new List<MonoBehaviour>();
         static readonly List<Inv> invokes = new List<Inv>();
         static readonly List<(Object obj, float at)> destroys = new List<(Object, float)>();
+        static readonly List<Action> later = new List<Action>();
         static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
         static readonly Dictionary<int, (string name, Action build)> scenes = new Dictionary<int, (string, Action)>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
@@ -269,6 +270,9 @@ namespace UnityEngine
             foreach (var mb in behaviours.ToArray()) if (mb && mb.awoken && mb.isActiveAndEnabled) Call(mb, message, arg, true);
         }
 
+        // Runs an SDK's callback in the next frame, as an asynchronous answer arrives.
+        public static void Later(Action a) => later.Add(a);
+
         internal static void AddInvoke(MonoBehaviour mb, string name, float t, float repeat) =>
             invokes.Add(new Inv { mb = mb, name = name, at = Time.time + t, repeat = repeat });
         internal static void CancelInvoke(MonoBehaviour mb, string name) => invokes.RemoveAll(i => i.mb == mb && (name == null || i.name == name));
@@ -302,6 +306,7 @@ namespace UnityEngine
             }
             StartPass();
             Each("Update");
+            foreach (var a in later.ToArray()) { later.Remove(a); try { a(); } catch (Exception e) { Fail(e); } }
             foreach (var i in invokes.ToArray())
             {
                 if (!invokes.Contains(i) || Time.time < i.at) continue;
@@ -328,10 +333,9 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (var go in objects.ToArray()) Kill(go);
-            objects.Clear(); behaviours.Clear(); pendingAwake.Clear(); invokes.Clear(); destroys.Clear(); loads.Clear(); scenes.Clear();
+            objects.Clear(); behaviours.Clear(); pendingAwake.Clear(); invokes.Clear(); later.Clear(); destroys.Clear(); loads.Clear(); scenes.Clear();
             deferring = buildingAsset = 0; fixedAcc = 0; activeScene = -1;
             QuitRequested = false; Log.Clear(); Errors.Clear();
-            Time.ResetState(); Random.ResetState();
             foreach (var t in typeof(Host).Assembly.GetTypes())
                 t.GetMethod("ResetState", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)?.Invoke(null, null);
         }
