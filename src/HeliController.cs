@@ -282,6 +282,7 @@ public class HeliController : MonoBehaviour
                 }
             }
             CameraUD = FinalCamVal;
+            lr = LeftRightSens;
 
             // Boost turns on the effects and the boost multiplier. Forward throttle without boost
             // sets the multiplier to 1. With no forward throttle the effects go off and the

@@ -2,7 +2,7 @@
  * Moves a unit along its Simple Waypoint System spline and pauses it for a random time near each
  * waypoint child of the path container. When the unit has passed the last child, it stops the
  * spline and, depending on the selected level, shows the completion button, lowers the count of
- * protected allies still to arrive, or ends the game. While the game state is not GamePlay it
+ * protected allies still to arrive, or ends the game, once. While the game state is not GamePlay it
  * holds the spline paused and resumes it once play returns. All waypoint checks stop after the
  * unit is found destroyed or dead.
  */
@@ -105,6 +105,7 @@ public class MovementScript : MonoBehaviour {
             else
             {
                 GetComponent<SWS.splineMove>().Stop();
+                enabled = false;
                 if (IsAlly)
                 {
                     // Level outcomes: on levels 11, 12 and 15 an ally reaching the end shows the
