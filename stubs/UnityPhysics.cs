@@ -424,7 +424,7 @@ namespace UnityEngine
         }
 
         // A ray (radius 0) or a sphere swept along it, against each box grown by the radius (slab method).
-        // A cast starting inside a box hits it at distance 0. The nearest hit wins.
+        // As in Unity, a cast starting inside a box does not hit that box. The nearest hit wins.
         static bool Cast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask, QueryTriggerInteraction q)
         {
             hitInfo = new RaycastHit();
@@ -479,7 +479,7 @@ namespace UnityEngine
             t = 0f;
             normal = d * -1f;
             if (near > far || far < 0f) return false;
-            if (near <= 0f || axis < 0) return true;
+            if (near <= 0f || axis < 0) return false;
             t = near;
             normal = new Vector3(axis == 0 ? sign : 0f, axis == 1 ? sign : 0f, axis == 2 ? sign : 0f);
             return true;
