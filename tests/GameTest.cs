@@ -27,5 +27,21 @@ namespace Tests
         protected static void Wait(float seconds) => Host.Run(seconds);
         protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
         protected static bool Shown(GameObject panel) => panel.activeInHierarchy;
+
+        // A returning player (tutorial done) in the main menu.
+        protected static void ToMenu() { PlayerPrefs.SetInt("tutorial", 1); Start(0, 1.5f); }
+
+        // From the menu into a level with a helicopter, as "16" does once they are picked; "11" starts play.
+        protected static GameManager PlayLevel(int level, int heli = 0)
+        {
+            ToMenu();
+            MainMenuManagerNew.SelectedLevel = level;
+            MainMenuManagerNew.currentSelectedheli = heli;
+            MainMenuManagerNew.LevelDifficulty = 1;
+            UnityEngine.SceneManagement.SceneManager.LoadScene(2);
+            Wait(1);
+            Click("GameManager.OnBtnClick", 11);
+            return Find<GameManager>();
+        }
     }
 }

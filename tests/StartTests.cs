@@ -1,0 +1,53 @@
+// The start as a new user runs it: the console host reading commands, two runs sharing the PlayerPrefs file.
+using System;
+using System.IO;
+using Example;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class StartTests : GameTest
+    {
+        [Fact]
+        public void AFirstRunGoesToTheTutorialAndALaterRunCompletesALevelByCommands()
+        {
+            string cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = Directory.CreateTempSubdirectory().FullName;
+            try
+            {
+                string first = Run("wait 2", "show", "click GameManager.OnBtnClick 4", "wait 1", "show", "quit");
+                Assert.Contains("Mission: 1       Destroy  | 3 enemy checkposts  | 5 Enemy Tanks.", first);
+                Assert.Contains("TotalDollorsMainMenuTxt: 100,000", first);
+
+                string later = Run("wait 2",
+                    "click MainMenuManagerNew.OnBtnClick 9", "click MainMenuManagerNew.OnBtnClick 500",
+                    "click MainMenuManagerNew.OnBtnClick 601", "click MainMenuManagerNew.OnBtnClick 22",
+                    "click MainMenuManagerNew.OnBtnClick 32", "click MainMenuManagerNew.OnBtnClick 16", "wait 1",
+                    "click GameManager.OnBtnClick 11", "click GameManager.IsForward 1", "wait 2", "click GameManager.IsForward 0",
+                    "click GameManager.OnBtnClick 7", "wait 12", "click GameManager.OnBtnClick 8", "show",
+                    "click GameManager.OnBtnClick 19", "wait 3", "show", "quit");
+                Assert.Contains("destroyRewardTxt: 200", later);
+                Assert.Contains("[GameCompletePanel]", later);
+                Assert.Contains("RewardGoldTxt: +10000", later);
+                int total = int.Parse(later.Split("TotalLevelRewardCompleteTxt: ")[1].Split('\n')[0]);
+                Assert.Contains("TotalDollorGameCmpltTxt: " + (100000 + total), later);
+                Assert.Equal(2, PlayerPrefs.GetInt("unlockLevels"));
+            }
+            finally { Environment.CurrentDirectory = cwd; }
+        }
+
+        static string Run(params string[] commands)
+        {
+            Host.Reset();
+            Host.Echo = false;
+            TextWriter stdout = Console.Out;
+            var output = new StringWriter();
+            Console.SetOut(output);
+            Console.SetIn(new StringReader(string.Join("\n", commands)));
+            try { Program.Main(new string[0]); }
+            finally { Console.SetOut(stdout); }
+            return output.ToString();
+        }
+    }
+}
