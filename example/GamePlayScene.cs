@@ -25,8 +25,8 @@ namespace Example
         // A row per level: kind*count groups (enemy kinds as in Prefabs.Kinds; "~" moves it along a path to its goal,
         // "$" makes it drop supplies), and the level's other parts: Checkpoint (held 5 s), Supply, Ally (escorted
         // convoy), Spawner (tanks and soldiers), Custom (enemy helicopters one by one), Car (an enemy car attacking an
-        // outpost). The helicopter turns with the camera only, so the enemies stand in pairs down the line ahead of the
-        // spawn point, where the aim from the chase camera finds them.
+        // outpost). The enemies stand in pairs down the line ahead of the spawn point, where the aim from the chase camera
+        // finds them.
         static readonly string[] Levels =
         {
             "WatchTower*2", "WatchTower*2,Heavy Tank*3,Warship Mediam", "Warship Mediam*2,Warship HighPower~", "Checkpoint*3,Warship Mediam*5",
