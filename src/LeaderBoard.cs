@@ -2,7 +2,7 @@
  * Keeps the career best score and hands it to the Play Games leaderboard. postLeaderboardScore
  * stores a higher score under CareerHighestInGame, the key PlayServicesManager posts from, and asks
  * PlayServicesManager to post when one is in the scene; otherwise it posts the saved best when it
- * next starts. ShowLeaderBoardScore opens the career leaderboard. The object outlives scene loads,
+ * next starts. ShowLeaderBoardScore opens the career leaderboard, signing in first when needed. The object outlives scene loads,
  * so the gameplay scene reaches the one the menu made.
  */
 using UnityEngine;
@@ -48,9 +48,16 @@ public class LeaderBoard : MonoBehaviour {
 			Debug.Log ("Leaderboard unavailable: no Play Games manager in this scene");
 			return;
 		}
-		if (!Social.localUser.authenticated) {
-			playServices.SignIn ();
+		if (Social.localUser.authenticated) {
+			playServices.ShowLeaderboardUICareer ();
+			return;
 		}
-		playServices.ShowLeaderboardUICareer ();
+		// Sign-in answers later; the board opens once it has succeeded.
+		playServices.SignIn ();
+		Social.localUser.Authenticate ((bool success) => {
+			if (success) {
+				playServices.ShowLeaderboardUICareer ();
+			}
+		});
 	}
 }
