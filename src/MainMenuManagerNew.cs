@@ -855,11 +855,11 @@ public class MainMenuManagerNew : MonoBehaviour {
 
                 if (LoadHeliSerialNumber == 8 || LoadHeliSerialNumber == 14)
                 {
-                    if (PlayerPrefs.GetInt("trial8") == 0)
+                    if (LoadHeliSerialNumber == 8 && PlayerPrefs.GetInt("trial8") == 0)
                     {
                         TrialBtnObj.SetActive(true);
                     }
-                    else if (PlayerPrefs.GetInt("trial14") == 0)
+                    else if (LoadHeliSerialNumber == 14 && PlayerPrefs.GetInt("trial14") == 0)
                     {
                         TrialBtnObj.SetActive(true);
                     }
