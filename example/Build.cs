@@ -37,6 +37,24 @@ namespace Example
             return t;
         }
 
+        // The SoundManager tagged "soundmanager": its audio sources with clips, the clips it plays and the one-shot
+        // sound object it clones.
+        public static SoundManager Sound()
+        {
+            var sm = Go<SoundManager>("SoundManager", null, null, "soundmanager");
+            sm.audioSource = Prefabs.Sound;
+            Fill(sm, sm.transform);
+            foreach (var f in typeof(SoundManager).GetFields())
+            {
+                if (f.FieldType == typeof(AudioSource)) ((AudioSource)f.GetValue(sm)).clip = Clip(f.Name);
+                else if (f.FieldType == typeof(AudioClip)) f.SetValue(sm, Clip(f.Name));
+                else if (f.FieldType == typeof(AudioClip[])) f.SetValue(sm, new[] { Clip(f.Name + "1"), Clip(f.Name + "2") });
+            }
+            sm.BgMusic.loop = true;
+            return sm;
+        }
+        public static AudioClip Clip(string name) => AudioClip.Create(name, 44100, 1, 44100, false);
+
         // A box collider of the given size; with a kinematic body when it has to meet other colliders.
         public static BoxCollider Box(GameObject go, Vector3 size, bool trigger = false, bool body = false)
         {

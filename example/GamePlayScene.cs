@@ -93,16 +93,7 @@ namespace Example
             B.Go<missileFollowCamera>("MissileCamera", null, null, "cam2").gameObject.AddComponent<Camera>().enabled = false;
             B.Go<Cam2>("Cam2").gameObject.AddComponent<Camera>().enabled = false;
 
-            var sm = B.Go<SoundManager>("SoundManager", null, null, "soundmanager");
-            sm.audioSource = Prefabs.Sound;
-            B.Fill(sm, sm.transform);
-            foreach (var f in typeof(SoundManager).GetFields())
-            {
-                if (f.FieldType == typeof(AudioSource)) ((AudioSource)f.GetValue(sm)).clip = Clip(f.Name);
-                else if (f.FieldType == typeof(AudioClip)) f.SetValue(sm, Clip(f.Name));
-                else if (f.FieldType == typeof(AudioClip[])) f.SetValue(sm, new[] { Clip(f.Name + "1"), Clip(f.Name + "2") });
-            }
-            sm.BgMusic.loop = true;
+            B.Sound();
 
             var gm = p.Gm = B.Go<ValuesSettingScript>("GameManager").gameObject.AddComponent<GameManager>();
             gm.gameObject.AddComponent<ShowToast>();
@@ -183,7 +174,6 @@ namespace Example
             B.Fill(p.Gm, p.Hud);
         }
 
-        static AudioClip Clip(string name) => AudioClip.Create(name, 44100, 1, 44100, false);
 
         // A helicopter as GameManager and its scripts walk it: the body (child 0) holds HeliPivot and HeliWeapons; the
         // Particles, explosion, after-burner and height probes are children of the root, which is tagged Player.
@@ -222,7 +212,7 @@ namespace Example
             height.layerMask = LayerMask.GetMask("Default");
             foreach (var d in new[] { Vector3.down, new Vector3(0, -1, 1), Vector3.forward }) B.At("Probe", height.transform, d);
             h.AddComponent<Crosshair>();
-            h.AddComponent<AudioSource>().clip = Clip("Engine");
+            h.AddComponent<AudioSource>().clip = B.Clip("Engine");
             h.AddComponent<HeliSounds>();
             if (name == "Chinook")
             {

@@ -46,7 +46,7 @@ namespace Example
             mmGo.AddComponent<ShowToast>();
             Action<string> btn = a => mm.OnBtnClick(a), shop = a => mm.OnInApppurchaseBtnClick(a);
             Mk.Go<CSVReading>("CSVReading");
-            Sound();
+            Mk.Sound();
             var psm = Mk.Go<PlayServicesManager>("PlayServicesManager");
             Action<string> ps = a => psm.SendMessage(a);
             Mk.Go<LeaderBoard>("LeaderBoard");
@@ -151,17 +151,6 @@ namespace Example
 
             mm.ButtonClick = new[] { MakeSprite("ButtonSelected"), MakeSprite("ButtonNormal") };
             mm.ButtonHighlightColor = new[] { Color.white, new Color(0.5f, 0.5f, 0.5f), Color.white, Color.yellow };
-        }
-
-        // The SoundManager tagged "soundmanager", its audio sources and the one-shot source it clones.
-        internal static SoundManager Sound()
-        {
-            var sound = Mk.Go<SoundManager>("SoundManager", tag: "soundmanager");
-            sound.audioSource = Mk.Go("audioSource", sound.transform);
-            sound.audioSource.AddComponent<AudioSource>();
-            foreach (var f in typeof(SoundManager).GetFields().Where(f => f.FieldType == typeof(AudioSource)))
-                f.SetValue(sound, Mk.Go(f.Name, sound.transform).AddComponent<AudioSource>());
-            return sound;
         }
 
         internal static Sprite MakeSprite(string name)

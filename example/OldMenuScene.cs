@@ -17,7 +17,7 @@ namespace Example
         {
             var om = Mk.Go<MainMenuManager>("MainMenuManager");
             Action<string> btn = a => om.OnButtonClick(int.Parse(a));
-            P.Sound();
+            Example.Build.Sound();
             var canvas = Mk.Ui("Canvas", null);
             canvas.tag = "Canvas";
             var c = canvas.transform;
