@@ -1,5 +1,6 @@
 // Shared start for the tests: a clean engine with the example's scenes, driven as the player drives the start.
 using System;
+using System.Globalization;
 using System.Linq;
 using Example;
 using UnityEngine;
@@ -13,6 +14,7 @@ namespace Tests
     {
         protected GameTest()
         {
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             Host.Reset();
             Host.Echo = false;
             PlayerPrefs.FilePath = null;
