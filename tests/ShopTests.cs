@@ -151,6 +151,9 @@ namespace Tests
             var mm = Find<MainMenuManagerNew>();
             Assert.Equal("Mi-24", mm.HeliNameTxt.text);
             Assert.True(Listed(mm, 8));
+            Click(Btn, "6");
+            Click(Btn, "808");
+            Assert.False(Shown(mm.TrialBtnObj));
         }
 
         // ---- Job 5: currency shop ----
@@ -373,10 +376,12 @@ namespace Tests
         }
 
         [Fact]
-        public void LeaderboardButtonShowsTheCareerLeaderboard()
+        public void LeaderboardButtonSignsInAndShowsTheCareerLeaderboard()
         {
             Menu();
+            Click("PlayServicesManager.SignOut");
             Click(Btn, "3");
+            Host.Frame();
             Assert.Equal(new[] { "leaderboard YOUR_CAREER_LEADERBOARD_ID" }, PlayGamesPlatform.Instance.UIShown);
         }
     }
