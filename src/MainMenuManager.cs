@@ -598,6 +598,8 @@ public class MainMenuManager : MonoBehaviour
     IEnumerator LoadingDelay(float WaitTime)
     {
         yield return new WaitForSeconds(WaitTime);
+        MainMenuManagerNew.SelectedLevel = SelectedLevel;
+        MainMenuManagerNew.currentSelectedheli = SelectedHeli;
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex + 1);
     }
     void changeHeli(int HeliIndex)

@@ -20,7 +20,6 @@ namespace Tests
         }
         static void Press(int button) => Click("MainMenuManager.OnButtonClick", button);
         static void Escape() { Input.PressKey(KeyCode.Escape); Wait(0.07f); }
-        static void GameplayCanStart() { MainMenuManagerNew.SelectedLevel = 1; MainMenuManagerNew.currentSelectedheli = 0; }
 
         [Fact]
         public void ChoosingAHelicopterAndAnUnlockedLevelStartsThatLevel()
@@ -36,13 +35,13 @@ namespace Tests
             Press(9);
             Assert.True(Shown(m.LevelBtnsObj[1]));
             Assert.False(Shown(m.LevelBtnsObj[0]));
-            GameplayCanStart();
             Press(12);
             Assert.True(Shown(m.LoadingPanel));
             Assert.Equal(1, PlayerPrefs.GetInt("cLevel"));
             Assert.Equal(2, MainMenuManager.SelectedLevel);
             Wait(0.5f);
             Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
+            Assert.Equal(2, Find<GameManager>().CurrentLvl);
         }
 
         [Theory]
@@ -111,7 +110,6 @@ namespace Tests
             Assert.False(Shown(m.LoadingPanel));
             Press(10);
             Assert.True(Shown(m.LevelBtnsObj[0]) && m.LevelButtons[0].interactable);
-            GameplayCanStart();
             Click("MainMenuManager.OnLevelSelectionBtnClick", 1);
             Assert.Equal(0, PlayerPrefs.GetInt("cLevel"));
             Wait(0.5f);
