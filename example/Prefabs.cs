@@ -62,10 +62,13 @@ namespace Example
             EnemyHeli = Host.Prefab("Enemy Heli", go => Enemy(go, "Enemy Heli", true).GetComponent<splineMove>().loopType = splineMove.LoopType.pingPong);
         }
 
-        // A player's bullet or bomb (BulletScript tells them by tag); PlayerAutoShooting moves its first child.
+        // A player's bullet or bomb (BulletScript tells them by tag); PlayerAutoShooting moves its first child. Shots
+        // are triggers on a kinematic body (so an enemy counts a hit once, in the shot's trigger message), kept out of
+        // the aiming casts on the Ignore Raycast layer.
         static GameObject Shot(string name, string tag, float speed) => Host.Prefab(name, go =>
         {
             go.tag = tag;
+            go.layer = 2;
             Build.Box(go, new Vector3(0.3f, 0.3f, 1f), true, true);
             go.AddComponent<BulletScript>().BulletOrBombSpeed = speed;
             Build.At("Tracer", go.transform, Vector3.zero);
@@ -73,6 +76,7 @@ namespace Example
 
         static GameObject Shell(string name) => Host.Prefab(name, go =>
         {
+            go.layer = 2;
             Build.Box(go, new Vector3(0.4f, 0.4f, 1f), true, true);
             go.AddComponent<ExplodingProjectile>().Explosion = Explosion;
         });

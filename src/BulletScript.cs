@@ -14,24 +14,6 @@ public class BulletScript : MonoBehaviour {
 
 	bool isHit;
 
-	void Awake () {
-		// As a trigger every contact arrives in OnTriggerEnter, so EnemyTankAI's own
-		// OnCollisionEnter does not count a "bullet" hit a second time.
-		BoxCollider box = GetComponent<BoxCollider> ();
-		if (box == null) {
-			box = gameObject.AddComponent<BoxCollider> ();
-		}
-		box.isTrigger = true;
-		Rigidbody body = GetComponent<Rigidbody> ();
-		if (body == null) {
-			body = gameObject.AddComponent<Rigidbody> ();
-		}
-		body.isKinematic = true;
-		body.useGravity = false;
-		// Kept out of ray casts: the aiming casts and this bullet's own ray.
-		gameObject.layer = LayerMask.NameToLayer ("Ignore Raycast");
-	}
-
 	void Start () {
 		Destroy (gameObject, LifeTime);
 	}

@@ -19,22 +19,6 @@ public class ExplodingProjectile : MonoBehaviour {
 
 	bool isExploded;
 
-	void Awake () {
-		BoxCollider box = GetComponent<BoxCollider> ();
-		if (box == null) {
-			box = gameObject.AddComponent<BoxCollider> ();
-		}
-		box.isTrigger = true;
-		Rigidbody body = GetComponent<Rigidbody> ();
-		if (body == null) {
-			body = gameObject.AddComponent<Rigidbody> ();
-		}
-		body.isKinematic = true;
-		body.useGravity = false;
-		// Kept out of ray casts: the aiming casts and this shell's own ray.
-		gameObject.layer = LayerMask.NameToLayer ("Ignore Raycast");
-	}
-
 	void Start () {
 		Destroy (gameObject, LifeTime);
 	}
