@@ -11,9 +11,6 @@ namespace Tests
     public class CombatTests : GameTest
     {
         const string Btn = "GameManager.OnBtnClick";
-        static GameObject Player => GameObject.FindGameObjectWithTag("Player");
-        static ValuesSettingScript Values => ValuesSettingScript.instance;
-        static T[] All<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectsOfType<T>();
         static void Until(Func<bool> done, float seconds = 20) { for (float t = 0; t < seconds && !done(); t += Host.FrameLength) Host.Frame(); }
         // A shot at no health left, as a player's bullet lands.
         static void Finish(EnemyTankAI enemy) { enemy.health = 0; enemy.BulletHitToEnemy("bullet"); }

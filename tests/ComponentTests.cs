@@ -7,7 +7,6 @@ namespace Tests
 {
     public class ComponentTests : GameTest
     {
-        static GameObject Player => GameObject.FindGameObjectWithTag("Player");
         static GameObject Go(string name, Vector3 pos, float yaw = 0) =>
             new GameObject(name) { transform = { position = pos, rotation = Quaternion.Euler(0, yaw, 0) } };
         static void Near(Vector3 expected, Vector3 actual, float tolerance = 0.01f) => Assert.True(Vector3.Distance(expected, actual) < tolerance, $"{actual}");

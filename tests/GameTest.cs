@@ -29,6 +29,11 @@ namespace Tests
         protected static void Wait(float seconds) => Host.Run(seconds);
         protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
         protected static bool Shown(GameObject panel) => panel.activeInHierarchy;
+        protected static int Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex;
+        protected static GameObject Player => GameObject.FindGameObjectWithTag("Player");
+        protected static ValuesSettingScript Values => ValuesSettingScript.instance;
+        protected static int Dollars => PlayerPrefs.GetInt("dollor");
+        protected static T[] All<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectsOfType<T>();
 
         // A returning player (tutorial done) in the main menu.
         protected static void ToMenu() { PlayerPrefs.SetInt("tutorial", 1); Start(0, 1.5f); }

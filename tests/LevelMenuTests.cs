@@ -9,7 +9,6 @@ namespace Tests
 {
     public class LevelMenuTests : GameTest
     {
-        static int Scene => SceneManager.GetActiveScene().buildIndex;
         static void Btn(int number) => Click("GameManager.OnBtnClick", number);
         static HeliWeapons Weapons => Find<HeliWeapons>();
         static (int, int, int) Missiles => (Weapons.RocketsFast, Weapons.RocketsMedium, Weapons.RocketsSlow);

@@ -13,7 +13,6 @@ namespace Tests
 {
     public class MenuTests : GameTest
     {
-        static int Scene => SceneManager.GetActiveScene().buildIndex;
         static void Btn(int number) => Click("MainMenuManagerNew.OnBtnClick", number);
 
         // A returning player in the main menu with levels 1..unlockLevels open; with helis, a save where only

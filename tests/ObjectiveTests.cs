@@ -11,10 +11,6 @@ namespace Tests
     public class ObjectiveTests : GameTest
     {
         const string Btn = "GameManager.OnBtnClick";
-        static GameObject Player => GameObject.FindGameObjectWithTag("Player");
-        static ValuesSettingScript Values => ValuesSettingScript.instance;
-        static int Dollars => PlayerPrefs.GetInt("dollor");
-        static T[] All<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectsOfType<T>();
         static void Until(Func<bool> done, float seconds = 20) { for (float t = 0; t < seconds && !done(); t += Host.FrameLength) Host.Frame(); }
         static void FlyTo(Component target) { Player.transform.position = target.transform.position; Wait(0.2f); }
 

@@ -22,7 +22,6 @@ namespace Tests
             return Find<MainMenuManagerNew>();
         }
 
-        static int Dollars => PlayerPrefs.GetInt("dollor");
         static int Gold => PlayerPrefs.GetInt("gold");
         static bool Listed(MainMenuManagerNew mm, int heli) => mm.LockedHeliBtnsParent.transform.GetChild(heli - 1).gameObject.activeSelf;
         static bool Toasted(string text) => Host.Log.Contains("Toast Created: " + text);

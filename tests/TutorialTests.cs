@@ -9,8 +9,6 @@ namespace Tests
 {
     public class TutorialTests : GameTest
     {
-        static int Scene => SceneManager.GetActiveScene().buildIndex;
-        static GameObject Player => GameObject.FindGameObjectWithTag("Player");
 
         // A first-time player reaches the tutorial from the menu, calibrates and taps the panel's close button n times.
         static TutorialManager Tutorial(int closes = 0)
