@@ -1,4 +1,4 @@
-// Scene 2 "GamePlay": the GameManager with its panels and HUD, the chase camera, the ten gameplay helicopters and one
+// Scene 2 "GamePlay": the GameManager with its panels and HUD, the chase camera, the 21 gameplay helicopters and one
 // root per level 1..20 with its spawn point and the targets its objective counts. The parts the tutorial shares
 // (Common, Finish) are internal here.
 using System;
@@ -36,12 +36,16 @@ namespace Example
             "Ally*5,Soldier*4,Turret*2", "Warship Mediam*8,Warship HighPower*4", "Oil Rig$*2,Oil Rig", "Checkpoint*2,Heavy Tank$*2,Boss Tank",
         };
 
-        // The ten helicopters HeliWeapons knows: gun, bomb pivots, missile kinds (Fast, Medium, Slow), nitro.
+        // The 21 helicopters CSVReading lists: gun, bomb pivots, missile kinds (Fast, Medium, Slow), nitro. HeliWeapons
+        // has bullets and bombs for the first ten alone, so the rest fly with missiles.
         static readonly (string name, int guns, int bombs, string missiles, bool nitro)[] Helis =
         {
             ("Mi-24", 2, 1, "FMS", true), ("Scorpian", 2, 0, "FM", true), ("Sikorsky", 1, 1, "M", false), ("Tomcat", 2, 2, "FS", true),
             ("Apache WAH", 2, 1, "FMS", true), ("Cross-air", 4, 0, "FMS", true), ("Concorde", 2, 2, "", true), ("Reaper", 2, 1, "MS", true),
-            ("Chinook", 2, 2, "FMS", true), ("Nighthawk", 2, 1, "FMS", true),
+            ("Chinook", 2, 2, "FMS", true), ("Nighthawk", 2, 1, "FMS", true), ("Osprey", 0, 0, "MS", false), ("Lockheed SR-71", 0, 0, "FM", true),
+            ("F-22 Raptor", 0, 0, "FMS", true), ("Glider", 0, 0, "S", false), ("F-35A", 0, 0, "FMS", true), ("B-2 Spirit", 0, 0, "MS", true),
+            ("Northrop", 0, 0, "FM", true), ("Thunderbolt", 0, 0, "FMS", false), ("Fighting Falcon", 0, 0, "FM", true), ("Flicker", 0, 0, "F", true),
+            ("Ralvario11", 0, 0, "FMS", true),
         };
 
         // Where the GameManager's panels, texts and buttons sit: a parent (the canvas or a field made by an earlier row)

@@ -65,12 +65,12 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(9, 10, 150)]  // fast
-        [InlineData(20, 21, 250)] // medium
-        [InlineData(22, 23, 400)] // slow
+        [InlineData(9, 10, 220)]  // fast
+        [InlineData(20, 21, 355)] // medium
+        [InlineData(22, 23, 550)] // slow
         public void AMissileBlastTakesItsKindsPowerFromTheEnemiesAroundIt(int fire, int release, float power)
         {
-            PlayLevel(1);
+            PlayLevel(1, 14); // the F-35A, armed with missiles alone
             Click(Btn, fire);
             Click(Btn, release);
             Wait(4);

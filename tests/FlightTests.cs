@@ -26,11 +26,11 @@ namespace Tests
         [Fact]
         public void StartingALevelShowsItsTargetsAndTheChosenHelicopterAtTheSpawnAndElevenStartsPlay()
         {
-            var gm = LoadLevel(2, 3);
+            var gm = LoadLevel(2, 12);
             Assert.True(GameObject.Find("Level 2").activeSelf);
             Assert.Null(GameObject.Find("Level 1"));
             var player = GameObject.FindGameObjectsWithTag("Player").Single();
-            Assert.Equal("Tomcat", player.name);
+            Assert.Equal("F-22 Raptor", player.name);
             Assert.True(Vector3.Distance(Spawn, player.transform.position) < 1.5f);
             Assert.Equal((2, 3, 1), (gm.totalCheckPosts, gm.totalTanks, gm.TotalWarships));
             Assert.StartsWith("Mission: 2       Destroy \n2 enemy checkposts \n3 Enemy Tanks. \n1 Warships", gm.messageTxt.text);
@@ -60,6 +60,7 @@ namespace Tests
         [InlineData(1, "gun medium fast nitro")]
         [InlineData(2, "gun bomb medium")]
         [InlineData(6, "gun bomb nitro")]
+        [InlineData(14, "medium fast slow nitro")]
         public void FireButtonsAreLaidOutForTheHelicoptersWeapons(int heli, string shown)
         {
             var gm = LoadLevel(1, heli);
