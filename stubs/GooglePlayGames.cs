@@ -1,6 +1,10 @@
 // Stands in for Google Play Games (GooglePlayGames, GooglePlayGames.BasicApi): an offline Social platform built on SocialPlatforms.Local.
+// The local player's last sign-in time is kept in PlayGamesLastPlayed.txt beside PlayerPrefs.FilePath (in memory only when that is null),
+// so the next run reads it as LastPlayed.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using GooglePlayGames.BasicApi;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
@@ -30,14 +34,23 @@ namespace GooglePlayGames
 {
     public class PlayGamesLocalUser : LocalUser
     {
-        // Start of the session before the current one; a host or test may set it.
+        // Start of the session before the current one; a host or test may set it. The first sign-in of a run takes
+        // it, unless set, from the file an earlier run stored; each sign-in stores its own time there.
         public DateTime? LastPlayed;
         DateTime? session;
 
+        static string StoredPath => PlayerPrefs.FilePath == null ? null
+            : Path.Combine(Path.GetDirectoryName(Path.GetFullPath(PlayerPrefs.FilePath)), "PlayGamesLastPlayed.txt");
+
         protected override void SignedIn()
         {
+            string path = StoredPath;
             if (session != null) LastPlayed = session;
+            else if (LastPlayed == null && path != null && File.Exists(path)
+                && DateTime.TryParse(File.ReadAllText(path).Trim(), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out var stored))
+                LastPlayed = stored.ToLocalTime();
             session = DateTime.Now;
+            if (path != null) File.WriteAllText(path, session.Value.ToString("o", CultureInfo.InvariantCulture));
         }
 
         public void GetStats(Action<CommonStatusCodes, PlayerStats> callback)
@@ -88,7 +101,18 @@ namespace GooglePlayGames
             if (callback != null) callback(ok);
         }
 
-        public override void ShowLeaderboardUI() { ShowUI(DefaultLeaderboard == null ? "leaderboards" : "leaderboard " + DefaultLeaderboard); }
+        public override void ShowAchievementsUI()
+        {
+            base.ShowAchievementsUI();
+            if (localUser.authenticated)
+                foreach (var a in AchievementSteps) Debug.Log("  " + a.Key + ": " + a.Value + " steps");
+        }
+
+        public override void ShowLeaderboardUI()
+        {
+            if (DefaultLeaderboard == null) base.ShowLeaderboardUI();
+            else ShowLeaderboards("leaderboard " + DefaultLeaderboard, new[] { DefaultLeaderboard });
+        }
 
         internal static new void ResetState() { instance = null; }
     }

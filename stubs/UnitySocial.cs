@@ -1,6 +1,9 @@
-// Stands in for UnityEngine.Social and UnityEngine.SocialPlatforms: an offline platform whose player signs in locally; scores and achievements are kept in memory.
+// Stands in for UnityEngine.Social and UnityEngine.SocialPlatforms: an offline platform whose player signs in locally; scores and achievements are kept in memory,
+// and its screens print what they hold, one line each: an achievement with its progress, a leaderboard with its best score.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine
@@ -105,14 +108,28 @@ namespace UnityEngine.SocialPlatforms
             if (callback != null) callback(ok);
         }
 
-        public void ShowAchievementsUI() { ShowUI("achievements"); }
-        public virtual void ShowLeaderboardUI() { ShowUI("leaderboards"); }
-
-        protected void ShowUI(string what)
+        public virtual void ShowAchievementsUI()
         {
-            if (!localUser.authenticated) return;
+            if (!ShowUI("achievements")) return;
+            foreach (var a in Achievements) Debug.Log("  " + a.Key + ": " + a.Value.ToString(CultureInfo.InvariantCulture) + "%");
+        }
+
+        public virtual void ShowLeaderboardUI() { ShowLeaderboards("leaderboards", Scores.Keys); }
+
+        // Lists each of the boards that holds a score, with the best one.
+        protected void ShowLeaderboards(string what, IEnumerable<string> boards)
+        {
+            if (!ShowUI(what)) return;
+            foreach (string board in boards.ToArray())
+                if (Scores.TryGetValue(board, out var scores)) Debug.Log("  " + board + ": best " + scores.Max());
+        }
+
+        protected bool ShowUI(string what)
+        {
+            if (!localUser.authenticated) return false;
             UIShown.Add(what);
             Debug.Log("Showing " + what);
+            return true;
         }
 
         internal static void ResetState() { PlayerName = "Player"; PlayerId = "local-1"; SignInSucceeds = true; }

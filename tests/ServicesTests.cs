@@ -1,6 +1,8 @@
 // Jobs 8 (Play Games), 9 (ads), 10 (leaderboard) and 19 (sounds), through the splash, the menu and the level the start builds.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using Example;
 using GoogleMobileAds.Api;
 using GooglePlayGames;
 using Heyzap;
@@ -59,6 +61,42 @@ namespace Tests
                 Assert.Equal(5, Games.AchievementSteps["steps"]);
             }
             else Assert.True(Games.UIShown.Count + Games.Achievements.Count + Games.AchievementSteps.Count == 0);
+        }
+
+        [Fact]
+        public void TheScreensListEachUnlockAndEachBoardsBest()
+        {
+            ToMenu();
+            Click("PlayServicesManager.FirstCar");
+            Psm.UnlockAchievementIncremental("steps", 2);
+            Psm.UnlockAchievementIncremental("steps", 3);
+            Click("LeaderBoard.postLeaderboardScore", 1500);
+            Host.Log.Clear();
+            Click("PlayServicesManager.ShowAchievementsUI");
+            Click("PlayServicesManager.ShowLeaderboardUICareer");
+            Assert.Equal(new[] { "Showing achievements", "  YOUR_FIRST_CAR_ACHIEVEMENT_ID: 100%", "  steps: 5 steps",
+                "Showing leaderboard " + Career, "  " + Career + ": best 1500" }, Host.Log);
+        }
+
+        [Fact]
+        public void TheDaysSinceLastPlayedComeFromTheRunBefore()
+        {
+            string dir = Directory.CreateTempSubdirectory().FullName, prefs = Path.Combine(dir, "PlayerPrefs.json");
+            try
+            {
+                PlayerPrefs.FilePath = prefs;
+                ToMenu();
+                Assert.DoesNotContain("It has been", Psm.StatsResult.text ?? "");
+                string stored = Path.Combine(dir, "PlayGamesLastPlayed.txt");
+                Assert.True(File.Exists(stored));
+                File.WriteAllText(stored, DateTime.Now.AddDays(-3.5).ToString("o"));
+                Host.Reset();
+                Scenes.Register();
+                PlayerPrefs.FilePath = prefs;
+                ToMenu();
+                Assert.Equal("It has been 3 days", Psm.StatsResult.text);
+            }
+            finally { PlayerPrefs.FilePath = null; Directory.Delete(dir, true); }
         }
 
         [Theory]
