@@ -1,5 +1,7 @@
 // Small helpers the scene builders use to make objects the way a scene file would hold them.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -8,6 +10,26 @@ namespace Example
 {
     public static class Build
     {
+        // The buttons the scenes built and what each sends.
+        static readonly List<(Button button, MonoBehaviour target, string method, string arg)> wired = new List<(Button, MonoBehaviour, string, string)>();
+
+        // Makes go a button as a scene file wires one: a press sends target's method with the argument set on it (none when
+        // arg is null).
+        public static Button Wire(GameObject go, MonoBehaviour target, string method, string arg = null)
+        {
+            var b = go.GetComponent<Button>() ?? (go.GetComponent<Image>() ?? go.AddComponent<Image>()).gameObject.AddComponent<Button>();
+            wired.Add((b, target, method, arg));
+            b.onClick.AddListener(() => Commands.Call(target, method, arg));
+            return b;
+        }
+
+        // The buttons of the loaded scenes that send Type.method with arg.
+        public static Button[] Sending(string type, string method, string arg)
+        {
+            wired.RemoveAll(w => !w.button);
+            return wired.Where(w => w.target.GetType().Name == type && w.method == method && w.arg == arg).Select(w => w.button).ToArray();
+        }
+
         // A plain object under parent.
         public static GameObject Go(string name, Transform parent = null, Vector3? pos = null, string tag = null, bool active = true)
         {

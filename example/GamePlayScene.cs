@@ -133,6 +133,7 @@ namespace Example
             }).ToArray();
             (gm.UpDownSlider.minValue, gm.UpDownSlider.maxValue, gm.LeftRightSlider.minValue, gm.LeftRightSlider.maxValue) = (1f, 20f, 0.5f, 3f);
             foreach (var (field, text) in Texts) B.Text("Label", B.Of(gm, field), text);
+            B.Wire(gm.GameCompleteButton, gm, "OnBtnClick", "19");
             gm.GameCompleteButton.SetActive(false);
             gm.InstructionsPanel.AddComponent<PanelDeactive>();
             p.Forward = B.Ui("ForwardBtn", hud);

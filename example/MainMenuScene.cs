@@ -44,11 +44,11 @@ namespace Example
             var mmGo = Mk.Go("MainMenuManager");
             var mm = mmGo.AddComponent<MainMenuManagerNew>();
             mmGo.AddComponent<ShowToast>();
-            Action<string> btn = a => mm.OnBtnClick(a), shop = a => mm.OnInApppurchaseBtnClick(a);
+            var (btn, shop) = ((mm, "OnBtnClick"), (mm, "OnInApppurchaseBtnClick"));
             Mk.Go<CSVReading>("CSVReading");
             Mk.Sound();
             var psm = Mk.Go<PlayServicesManager>("PlayServicesManager");
-            Action<string> ps = a => psm.SendMessage(a);
+            var ps = (psm, (string)null);
             Mk.Go<LeaderBoard>("LeaderBoard");
 
             var canvas = Mk.Ui("Canvas", null);
@@ -69,7 +69,7 @@ namespace Example
                 + "TrialBtnObj:28 StartMissionBtnObj:16", btn);
             Parts(mm, Part(mm, centre, "HeliPrice").transform, "HeliPriceTxt BuyHeliBtn:25", btn);
 
-            Parts(mm, Part(mm, c, "UpperbarPnl").transform, "EpisodesTitleTxt TotalDollorsUpperbarTxt TotalGoldInUpperBarTxt Back:15", btn);
+            Parts(mm, Part(mm, c, "UpperbarPnl").transform, "EpisodesTitleTxt TotalDollorsUpperbarTxt TotalGoldInUpperBarTxt AddGold:18 AddDollars:19 Back:15", btn);
 
             // Act pages of episode buttons (child 1 the lock, child 2 the done mark), episode pages of level buttons (child 1 the lock).
             var acts = Part(mm, c, "EpisodesActPanel").transform;
@@ -134,7 +134,7 @@ namespace Example
             Parts(mm, quit, "Yes:29 No:30", btn);
             var tutorial = Part(mm, c, "TutorialMessageBox", active: false).transform;
             Mk.Text("Message", tutorial, "Learn to fly in the training mission?");
-            Parts(mm, tutorial, "Train:0 Later:1", a => mm.GoToTutorialScene(int.Parse(a)));
+            Parts(mm, tutorial, "Train:0 Later:1", (mm, "GoToTutorialScene"));
             var cash = Part(mm, c, "NotEnoughCashPanel").transform;
             Mk.Text("Message", cash, "Not enough dollars");
             Parts(mm, cash, "Ok:27", btn);
@@ -161,8 +161,9 @@ namespace Example
         }
 
         // One UI object under parent for "Name[:arg]": it fills owner's field Name (the object itself, or a new component of the
-        // field's type); with an arg it is a button whose click calls click(arg).
-        internal static GameObject Part(MonoBehaviour owner, Transform parent, string spec, Action<string> click = null, bool active = true)
+        // field's type); with an arg it is a button that sends click's method with arg (or, where click names no method, the
+        // method arg names).
+        internal static GameObject Part(MonoBehaviour owner, Transform parent, string spec, (MonoBehaviour target, string method) click = default, bool active = true)
         {
             var s = spec.Split(':');
             var go = Mk.Ui(s[0], parent, active);
@@ -173,15 +174,11 @@ namespace Example
                 if (f.FieldType == typeof(Button)) go.AddComponent<Image>();
                 value = go.AddComponent(f.FieldType);
             }
-            if (s.Length > 1)
-            {
-                var b = go.GetComponent<Button>() ?? go.AddComponent<Image>().gameObject.AddComponent<Button>();
-                b.onClick.AddListener(() => click(s[1]));
-            }
+            if (s.Length > 1) Mk.Wire(go, click.target, click.method ?? s[1], click.method == null ? null : s[1]);
             f?.SetValue(owner, value);
             return go;
         }
-        internal static void Parts(MonoBehaviour owner, Transform parent, string specs, Action<string> click)
+        internal static void Parts(MonoBehaviour owner, Transform parent, string specs, (MonoBehaviour, string) click)
         {
             foreach (var s in specs.Split(' ')) Part(owner, parent, s, click);
         }

@@ -16,7 +16,7 @@ namespace Example
         public static void Build()
         {
             var om = Mk.Go<MainMenuManager>("MainMenuManager");
-            Action<string> btn = a => om.OnButtonClick(int.Parse(a));
+            var btn = (om, "OnButtonClick");
             Example.Build.Sound();
             var canvas = Mk.Ui("Canvas", null);
             canvas.tag = "Canvas";
@@ -50,7 +50,7 @@ namespace Example
             P.Parts(om, levels, "levelLeftBtn:10 LevelRightBtn:9 PlayLevel:12 lvlnbr Back:11", btn);
             om.LevelButtons = Enumerable.Range(1, Levels).Select(l =>
             {
-                var b = P.Part(om, levels, "Level" + l + ":" + l, a => om.OnLevelSelectionBtnClick(int.Parse(a)));
+                var b = P.Part(om, levels, "Level" + l + ":" + l, (om, "OnLevelSelectionBtnClick"));
                 Mk.Text("Label", b.transform, "LEVEL " + l);
                 return b.GetComponent<Button>();
             }).ToArray();

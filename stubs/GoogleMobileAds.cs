@@ -66,11 +66,16 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request)
         {
             if (Destroyed || MobileAds.LoadError != null) return;
-            Loaded = true; Visible = true;
+            Loaded = true; Show();
         }
 
-        public void Show() { if (!Destroyed) Visible = true; }
-        public void Hide() { Visible = false; }
+        public void Show() { if (!Destroyed) Set(true); }
+        public void Hide() { Set(false); }
+        void Set(bool visible)
+        {
+            if (Visible != visible) Debug.Log("AdMob banner " + (visible ? "shown: " : "hidden: ") + AdUnitId);
+            Visible = visible;
+        }
         public void Destroy() { Destroyed = true; Visible = false; Loaded = false; }
 
         internal static void ResetState() { All.Clear(); }

@@ -25,7 +25,8 @@ namespace Tests
         public virtual void Dispose() => Assert.Empty(Host.Errors.Select(e => e.GetType().Name + ": " + e.Message + e.StackTrace));
 
         protected static void Start(int scene, float seconds = 0.5f) { Host.Start(scene); Host.Run(seconds); }
-        protected static void Click(string target, object arg = null) { Commands.Click(target, arg?.ToString()); Host.Frame(); }
+        // A press the player can make: a hidden or locked button fails the test.
+        protected static void Click(string target, object arg = null) { Assert.Null(Commands.Click(target, arg?.ToString())); Host.Frame(); }
         protected static void Wait(float seconds) => Host.Run(seconds);
         protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
         protected static bool Shown(GameObject panel) => panel.activeInHierarchy;
@@ -34,6 +35,14 @@ namespace Tests
         protected static ValuesSettingScript Values => ValuesSettingScript.instance;
         protected static int Dollars => PlayerPrefs.GetInt("dollor");
         protected static T[] All<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectsOfType<T>();
+
+        // Holds the machine gun on level 1's two watchtowers, from the spawn, until the complete button shows.
+        protected static void ClearLevelOne()
+        {
+            Click("GameManager.OnBtnClick", 7);
+            Wait(10);
+            Click("GameManager.OnBtnClick", 8);
+        }
 
         // A returning player (tutorial done) in the main menu.
         protected static void ToMenu() { PlayerPrefs.SetInt("tutorial", 1); Start(0, 1.5f); }

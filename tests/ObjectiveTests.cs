@@ -120,9 +120,7 @@ namespace Tests
             var gm = PlayLevel(1);
             MainMenuManagerNew.LevelReward = 1000;
             int before = Dollars;
-            Click(Btn, 7);
-            Wait(10);
-            Click(Btn, 8);
+            ClearLevelOne();
             Assert.True(Shown(gm.GameCompleteButton));
             Click(Btn, 19);
             Wait(2.5f);
@@ -145,6 +143,7 @@ namespace Tests
         public void TheTrialChinookLocksAgainWhenItsTrialCountReachesThree(int trial, string locked)
         {
             PlayLevel(1, 8);
+            ClearLevelOne();
             PlayerPrefs.SetInt("trial8", trial);
             PlayerPrefs.SetString("8isLocked", "no");
             PlayerPrefs.SetInt("currentheli", 8);

@@ -19,6 +19,8 @@ namespace Tests
             m = Find<MainMenuManager>();
         }
         static void Press(int button) => Click("MainMenuManager.OnButtonClick", button);
+        // A tap that a hidden or locked button refuses: the reason, or null when it was pressed.
+        static string Tap(int button) { string refused = Example.Commands.Click("MainMenuManager.OnButtonClick", button.ToString()); Wait(0.04f); return refused; }
         static void Escape() { Input.PressKey(KeyCode.Escape); Wait(0.07f); }
 
         [Fact]
@@ -70,8 +72,7 @@ namespace Tests
             Assert.True(Shown(m.HeliLockImg));
             Assert.False(Shown(m.HeliPlayBtnObj));
             Assert.Equal("5000", m.CurrentHeliPrice.text);
-            Assert.Equal(bought, m.HeliBuyBtn.interactable);
-            Press(14);
+            Assert.Equal(bought ? null : "HeliBuyBtn is locked", Tap(14));
             Assert.Equal(bought ? coins - 5000 : coins, PlayerPrefs.GetInt("coins"));
             Assert.Equal(bought ? 1 : 0, PlayerPrefs.GetInt("heli1"));
             Assert.Equal(bought, Shown(m.HeliPlayBtnObj));
@@ -83,12 +84,11 @@ namespace Tests
         {
             Menu();
             Press(1);
-            Press(10);
+            Assert.Equal("LeftBtn is locked", Tap(10));
             Assert.Equal(0, MainMenuManager.SelectedHeli);
-            Assert.False(m.LeftBtn.interactable);
-            for (int i = 0; i < 12; i++) Press(9);
+            for (int i = 0; i < 9; i++) Press(9);
+            Assert.Equal("RightBtn is locked", Tap(9));
             Assert.Equal(9, MainMenuManager.SelectedHeli);
-            Assert.False(m.RightBtn.interactable);
             Assert.True(m.LeftBtn.interactable);
             Assert.True(Shown(m.Helis[9]) && Shown(m.HeliSpecs[9]) && !Shown(m.Helis[8]));
             for (int i = 0; i < 9; i++) Press(10);

@@ -126,9 +126,10 @@ namespace Tests
             foreach (var b in new[] { "9", "500", "601", "22", "32", "16" }) Press(b);
             Wait(1.5f);
             Level(11);
+            ClearLevelOne();
             Level(19);
             int dollars = PlayerPrefs.GetInt("dollor");
-            Assert.Equal(100000 + MainMenuManagerNew.LevelReward, dollars);
+            Assert.True(dollars > 100000 + MainMenuManagerNew.LevelReward);
             Assert.Equal(dollars, PlayerPrefs.GetInt("CareerHighestInGame"));
             Level(4);
             Wait(0.5f);

@@ -24,6 +24,8 @@ namespace Tests
 
         static int Gold => PlayerPrefs.GetInt("gold");
         static bool Listed(MainMenuManagerNew mm, int heli) => mm.LockedHeliBtnsParent.transform.GetChild(heli - 1).gameObject.activeSelf;
+        // From the menu to the gunship selection, where the helicopter arrows are.
+        static void ToGunships() { foreach (var b in new[] { "9", "500", "32" }) Click(Btn, b); }
         static bool Toasted(string text) => Host.Log.Contains("Toast Created: " + text);
 
         // ---- Job 4: gunship shop ----
@@ -88,6 +90,7 @@ namespace Tests
             var mm = Find<MainMenuManagerNew>();
             Assert.False(Listed(mm, 3));
             Assert.True(Listed(mm, 4));
+            ToGunships();
             Assert.True(mm.HeliNextBtn.interactable);
             Click(Btn, "11");
             Assert.Equal("Tomcat", mm.HeliNameTxt.text);
@@ -120,6 +123,7 @@ namespace Tests
             Assert.Equal(1, PlayerPrefs.GetInt("trial8"));
             Assert.Equal("no", PlayerPrefs.GetString("8isLocked"));
             Assert.False(Listed(mm, 8));
+            ToGunships();
             Click(Btn, "11");
             Assert.Equal("Chinook", mm.HeliNameTxt.text);
         }
@@ -132,12 +136,14 @@ namespace Tests
             Click(Btn, "808");
             Click(Btn, "28");
             Wait(0.5f);
-            Click(Btn, "11");   // select the Chinook
             for (int played = 1; played <= 3; played++)
             {
-                foreach (var b in new[] { "9", "500", "601", "22", "32", "16" }) Click(Btn, b);
+                foreach (var b in new[] { "9", "500", "601", "22", "32" }) Click(Btn, b);
+                if (played == 1) Click(Btn, "11");   // select the Chinook
+                Click(Btn, "16");
                 Wait(1f);
                 Click("GameManager.OnBtnClick", 11);
+                ClearLevelOne();
                 Click("GameManager.OnBtnClick", 19);
                 Wait(0.5f);
                 Click("GameManager.OnBtnClick", 4);
@@ -176,6 +182,7 @@ namespace Tests
         public void StoreTabShowsOnlyItsPage(string tab, int page, string title)
         {
             var mm = Menu();
+            Click(Btn, "7");
             Click(Btn, tab);
             Assert.True(Shown(mm.CurrencyShopPanel));
             Assert.False(Shown(mm.MainMenuPanel));
@@ -185,14 +192,14 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData("9", ShowResult.Finished, 2500, 0)]
-        [InlineData("29", ShowResult.Finished, 0, 5)]
-        [InlineData("9", ShowResult.Skipped, 0, 0)]
-        public void RewardedVideoPaysOnlyWhenWatchedToTheEnd(string button, ShowResult result, int dollarsAdded, int goldAdded)
+        [InlineData("19", "9", ShowResult.Finished, 2500, 0)]
+        [InlineData("18", "29", ShowResult.Finished, 0, 5)]
+        [InlineData("19", "9", ShowResult.Skipped, 0, 0)]
+        public void RewardedVideoPaysOnlyWhenWatchedToTheEnd(string tab, string button, ShowResult result, int dollarsAdded, int goldAdded)
         {
             Menu(dollars: 1000, gold: 10);
             Advertisement.Result = result;
-            Click(Btn, "19");
+            Click(Btn, tab);
             Click(Buy, button);
             Assert.Equal(new[] { "rewardedVideo" }, Advertisement.Shown.Where(p => p == "rewardedVideo"));
             Assert.Equal(1000 + dollarsAdded, Dollars);
@@ -204,6 +211,7 @@ namespace Tests
         {
             Menu(dollars: 1000);
             Advertisement.Result = ShowResult.Skipped;
+            Click(Btn, "19");
             Click(Buy, "9");
             Assert.Equal(1, MainMenuManagerNew.RewardedIndex);
             Advertisement.Result = ShowResult.Finished;
@@ -217,6 +225,7 @@ namespace Tests
         {
             Menu(dollars: 1000);
             PlayerPrefs.SetInt("DoNotShowAds", 1);
+            Click(Btn, "19");
             Click(Buy, "9");
             Assert.Equal(3500, Dollars);
         }
