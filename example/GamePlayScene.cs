@@ -217,6 +217,8 @@ namespace Example
             height.layerMask = LayerMask.GetMask("Default");
             foreach (var d in new[] { Vector3.down, new Vector3(0, -1, 1), Vector3.forward }) B.At("Probe", height.transform, d);
             h.AddComponent<Crosshair>();
+            // The player's white dot in the middle of the minimap, which keeps the map's arrow on its heading.
+            h.AddComponent<MapMarker>().markerColor = Color.white;
             h.AddComponent<AudioSource>().clip = B.Clip("Engine");
             h.AddComponent<HeliSounds>();
             if (name == "Chinook")
@@ -310,7 +312,7 @@ namespace Example
             go.AddComponent<MeshRenderer>();
             B.Box(go, new Vector3(4, 3, 6), false, true);
             var ally = go.AddComponent<AlliesScript>();
-            (ally.TotalHealth, ally.ProtectMe, ally.AlliesBullet) = (400, true, Prefabs.AllyShell);
+            (ally.TotalHealth, ally.ProtectMe, ally.AlliesBullet) = (60, true, Prefabs.AllyShell);
             ally.firePivot = new[] { B.At("FirePivot", go.transform, new Vector3(0, 3.5f, 0)) };
             ally.Blastparticle = B.At("Blast", go.transform, Vector3.zero, false);
             var move = go.AddComponent<splineMove>();
@@ -342,6 +344,9 @@ namespace Example
             var outpost = B.Go("Outpost", parent, new Vector3(40, 5, 90), "Enemy");
             B.Box(outpost, new Vector3(10, 10, 10));
             var go = B.Go("Enemy Car", parent, new Vector3(40, 1.5f, -40));
+            go.layer = LayerMask.NameToLayer("enemy");
+            B.Box(go, new Vector3(3, 2, 5), false, true);
+            go.AddComponent<MapMarker>();
             go.AddComponent<UnityEngine.AI.NavMeshAgent>();
             var car = go.AddComponent<enemycar>();
             car.attackpoint = B.Go("AttackPoint", parent, new Vector3(40, 1.5f, 20));

@@ -132,9 +132,10 @@ namespace Example
             var quit = Part(mm, c, "QuitPanel", active: false).transform;
             Mk.Text("Message", quit, "Do you really want to quit?");
             Parts(mm, quit, "Yes:29 No:30", btn);
-            var tutorial = Part(mm, c, "TutorialMessageBox", active: false).transform;
+            var tutorial = Part(mm, c, "TutorialMessageBox").transform;
             Mk.Text("Message", tutorial, "Learn to fly in the training mission?");
-            Parts(mm, tutorial, "Train:0 Later:1", (mm, "GoToTutorialScene"));
+            foreach (var (b, label) in new[] { ("Train:0", "TRAIN"), ("Later:1", "LATER") })
+                Mk.Text("Label", Part(mm, tutorial, b, (mm, "GoToTutorialScene")).transform, label);
             var cash = Part(mm, c, "NotEnoughCashPanel").transform;
             Mk.Text("Message", cash, "Not enough dollars");
             Parts(mm, cash, "Ok:27", btn);

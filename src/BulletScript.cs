@@ -1,7 +1,8 @@
 /*
  * The player's bullet or bomb. It flies straight ahead at BulletOrBombSpeed; the stretch it covers
  * each frame is checked with a ray, and its trigger collider reports what it runs into between.
- * A hit on an EnemyTankAI hands the bullet's own tag ("bullet" or "bomb") to BulletHitToEnemy. The
+ * A hit on an EnemyTankAI hands the bullet's own tag ("bullet" or "bomb") to BulletHitToEnemy; a hit
+ * on an enemycar hands the hit point and the helicopter's Bulletpower or BombPower to bulethit. The
  * bullet ends at the first enemy or solid object it meets, or after LifeTime seconds. The player's
  * helicopter, trigger zones and other projectiles are flown through.
  */
@@ -27,7 +28,7 @@ public class BulletScript : MonoBehaviour {
 			return;
 		}
 		RaycastHit hit;
-		if (Physics.Raycast (transform.position, transform.forward, out hit, step) && HitObject (hit.collider)) {
+		if (Physics.Raycast (transform.position, transform.forward, out hit, step) && HitObject (hit.collider, hit.point)) {
 			transform.position = hit.point;
 			return;
 		}
@@ -35,11 +36,11 @@ public class BulletScript : MonoBehaviour {
 	}
 
 	void OnTriggerEnter (Collider other) {
-		HitObject (other);
+		HitObject (other, transform.position);
 	}
 
 	// True when the bullet is spent on this collider.
-	bool HitObject (Collider other) {
+	bool HitObject (Collider other, Vector3 point) {
 		if (isHit || other == null) {
 			return false;
 		}
@@ -48,8 +49,12 @@ public class BulletScript : MonoBehaviour {
 			return false;
 		}
 		EnemyTankAI enemy = other.GetComponentInParent<EnemyTankAI> ();
+		enemycar car = other.GetComponentInParent<enemycar> ();
 		if (enemy != null) {
 			enemy.BulletHitToEnemy (gameObject.tag);
+		} else if (car != null) {
+			ValuesSettingScript.PlayerParameters power = ValuesSettingScript.instance.playerParameters [MainMenuManagerNew.currentSelectedheli];
+			car.bulethit (point, CompareTag ("bomb") ? power.BombPower : power.Bulletpower);
 		} else if (other.isTrigger) {
 			return false;
 		}

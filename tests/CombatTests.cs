@@ -11,7 +11,6 @@ namespace Tests
     public class CombatTests : GameTest
     {
         const string Btn = "GameManager.OnBtnClick";
-        static void Until(Func<bool> done, float seconds = 20) { for (float t = 0; t < seconds && !done(); t += Host.FrameLength) Host.Frame(); }
         // A shot at no health left, as a player's bullet lands.
         static void Finish(EnemyTankAI enemy) { enemy.health = 0; enemy.BulletHitToEnemy("bullet"); }
 
@@ -147,7 +146,7 @@ namespace Tests
             var ally = All<AlliesScript>().Single(a => a.name == "Ally Tank 1");
             void Shoot() { UnityEngine.Object.Instantiate(Prefabs.EnemyShell, ally.transform.position + Vector3.left * 8, Quaternion.LookRotation(Vector3.right)); Wait(0.3f); }
             Shoot();
-            Assert.Equal(395, ally.TotalHealth);
+            Assert.Equal(55, ally.TotalHealth);
 
             ally.TotalHealth = 5;
             Shoot();
@@ -184,6 +183,29 @@ namespace Tests
             Assert.Equal(car.attackpoint.transform.position, car.transform.position);
             Until(() => All<SelfDestroy>().Any(x => Vector3.Distance(x.transform.position, outpost) < 10), 3);
             Assert.Contains(All<SelfDestroy>(), x => Vector3.Distance(x.transform.position, outpost) < 10);
+        }
+
+        [Fact]
+        public void ThePlayersBombsAndBulletsHitTheEnemyCarWithTheHelicoptersPowerUntilItSmokesAndGoes()
+        {
+            PlayLevel(15);
+            var car = Find<enemycar>();
+            UnityEngine.Object.Instantiate((GameObject)Resources.Load("Bullets/EnemyBulletBBlue1"), car.transform.position + Vector3.back * 4, Quaternion.identity);
+            Wait(0.1f);
+            Assert.Equal(100 - 40, car.health); // the Mi-24's BombPower
+            foreach (var (control, seconds) in new[] { ("IsRight", 0.2f), ("IsForward", 1f) })
+            {
+                Click("GameManager." + control, 1);
+                Wait(seconds);
+                Click("GameManager." + control, 0);
+            }
+            Wait(8);
+            Click(Btn, 7);
+            Until(() => car.health < 60, 3);
+            Assert.Equal(0, (60 - car.health) % 10); // and its Bulletpower, a hit from each gun
+            Until(() => car.enginesmoke.activeSelf, 3);
+            Until(() => !car, 3);
+            Assert.Null(Find<enemycar>());
         }
 
         [Fact]

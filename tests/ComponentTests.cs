@@ -158,8 +158,8 @@ namespace Tests
             PlayLevel(11);
             var markers = Find<InnerMap>().GetComponentsInChildren<UnityEngine.UI.Image>().Where(i => i.name.EndsWith(" Marker")).ToArray();
             var units = Object.FindObjectsOfType<EnemyTankAI>().Select(e => (e.transform, Color.red))
-                .Concat(Object.FindObjectsOfType<AlliesScript>().Select(a => (a.transform, Color.green))).ToArray();
-            Assert.Equal((6, 6), (units.Length, markers.Length));
+                .Concat(Object.FindObjectsOfType<AlliesScript>().Select(a => (a.transform, Color.green))).Append((Player.transform, Color.white)).ToArray();
+            Assert.Equal((7, 7), (units.Length, markers.Length));
             foreach (var (unit, color) in units)
             {
                 var offset = (unit.position - Player.transform.position) * (100f / 250f);
@@ -168,6 +168,15 @@ namespace Tests
             Player.transform.rotation = Quaternion.Euler(0, 90, 0);
             Wait(0.1f);
             Assert.InRange(Player.transform.eulerAngles.y, 80f, 100f);
+            Assert.Equal(360f - Player.transform.eulerAngles.y, Find<MapArrow>().transform.eulerAngles.z, 1);
+        }
+
+        [Fact]
+        public void TheMapArrowTurnsWithTheHeadingOnALevelWithNoMarkedTarget()
+        {
+            PlayLevel(14);
+            Player.transform.rotation = Quaternion.Euler(0, 90, 0);
+            Wait(0.1f);
             Assert.Equal(360f - Player.transform.eulerAngles.y, Find<MapArrow>().transform.eulerAngles.z, 1);
         }
 

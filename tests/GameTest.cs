@@ -28,6 +28,7 @@ namespace Tests
         // A press the player can make: a hidden or locked button fails the test.
         protected static void Click(string target, object arg = null) { Assert.Null(Commands.Click(target, arg?.ToString())); Host.Frame(); }
         protected static void Wait(float seconds) => Host.Run(seconds);
+        protected static void Until(Func<bool> done, float seconds = 20) { for (float t = 0; t < seconds && !done(); t += Host.FrameLength) Host.Frame(); }
         protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
         protected static bool Shown(GameObject panel) => panel.activeInHierarchy;
         protected static int Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex;

@@ -84,7 +84,7 @@ namespace Tests
         public void TheTutorialMessageBoxTrainsOrOnlyCloses(int choice, int scene)
         {
             var mm = ReturningPlayer();
-            mm.TutorialMessageBox.SetActive(true);
+            Assert.True(Shown(mm.TutorialMessageBox));
             Click("MainMenuManagerNew.GoToTutorialScene", choice);
             Assert.False(Shown(mm.TutorialMessageBox));
             Wait(0.2f);

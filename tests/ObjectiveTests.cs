@@ -11,7 +11,6 @@ namespace Tests
     public class ObjectiveTests : GameTest
     {
         const string Btn = "GameManager.OnBtnClick";
-        static void Until(Func<bool> done, float seconds = 20) { for (float t = 0; t < seconds && !done(); t += Host.FrameLength) Host.Frame(); }
         static void FlyTo(Component target) { Player.transform.position = target.transform.position; Wait(0.2f); }
 
         [Fact]
@@ -212,6 +211,20 @@ namespace Tests
         }
 
         [Fact]
+        public void UndefendedAlliesFallToTheEnemysFireAndFailTheEscortWithTheMoneySums()
+        {
+            var gm = PlayLevel(17);
+            Until(() => gm.TotalAllies < 5, 60);
+            Wait(0.1f);
+            Assert.Equal("Allies: 4/5", gm.AlliesTxt.text);
+            Until(() => gm.CurrentGameState == GameManager.GameState.GameFail, 60);
+            Assert.True(gm.TotalAllies < 4);
+            Wait(2.5f);
+            Assert.True(Shown(gm.GameFailPanel));
+            Assert.Equal(Dollars.ToString(), gm.TotalDollorGameOvrTxt.text);
+        }
+
+        [Fact]
         public void AnAllyReachingTheEndOfItsRouteCompletesAnEscort()
         {
             var gm = PlayLevel(11);
@@ -225,7 +238,13 @@ namespace Tests
         public void Level17CompletesWhenFourProtectedAlliesArriveEachCountedOnce()
         {
             var gm = PlayLevel(17);
-            foreach (var e in All<EnemyTankAI>()) e.IsFire = false;
+            // Defended: the gun, then the fast missiles, on the soldiers and turrets ahead of the convoy.
+            foreach (var (fire, seconds, release) in new[] { (7, 10, 8), (9, 6, 10) })
+            {
+                Click(Btn, fire);
+                Wait(seconds);
+                Click(Btn, release);
+            }
             var routes = All<AlliesScript>().Select(a => a.GetComponent<MovementScript>()).ToArray();
             Until(() => routes.Any(m => !m.enabled), 120);
             Wait(1);

@@ -59,7 +59,7 @@ namespace Tests
                 Assert.Contains("refused: HeliNextBtn is locked", run);
                 Assert.Contains("refused: GameCompleteButton is hidden", run);
                 Assert.Contains("[SettingPanel]\n  Label: Settings\n  UpDownSlider: 7.5\n", run);
-                Assert.Contains("[MiniMap]\n  MapArrow: turn 0\n  WatchTower Marker: -2, 33\n", run);
+                Assert.Contains("[MiniMap]\n  MapArrow: turn 0\n  Mi-24 Marker: 0, 0\n  WatchTower Marker: -2, 33\n", run);
                 Assert.Contains("[OnGUI]\n  FPS: 30\n", run);
                 Assert.Equal(7.5f, PlayerPrefs.GetFloat("udsens"));
                 Assert.Equal(ShowResult.Skipped, Advertisement.Result);
