@@ -104,7 +104,7 @@ namespace Example
             var ms = mb.GetType().GetMethods().Where(x => x.Name == method).ToArray();
             var m = ms.FirstOrDefault(x => x.GetParameters().Length == words.Length) ?? (arg == null ? null : ms.FirstOrDefault(x => x.GetParameters().Length == 1))
                 ?? throw new InvalidOperationException("no method " + mb.GetType().Name + "." + method);
-            if (m.GetParameters().Length == 1) words = arg == null ? words : new[] { arg };
+            if (m.GetParameters().Length == 1 && arg != null) words = new[] { arg };
             m.Invoke(mb, m.GetParameters().Select((p, i) => Convert.ChangeType(words[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray());
         }
 
