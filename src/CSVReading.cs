@@ -221,7 +221,7 @@ public class CSVReading : MonoBehaviour {
         HeliProps.Add(O11);
 
         HeliPropertiesVariables O12 = new HeliPropertiesVariables();
-        O12.serial = 10;
+        O12.serial = 12;
         O12.HeliName = "F-22 Raptor";
         O12.HeliLv = 1;
         O12.HeliHP = 1800;
@@ -234,7 +234,7 @@ public class CSVReading : MonoBehaviour {
         HeliProps.Add(O12);
 
         HeliPropertiesVariables O13 = new HeliPropertiesVariables();
-        O13.serial = 10;
+        O13.serial = 13;
         O13.HeliName = "Glider";
         O13.HeliLv = 1;
         O13.HeliHP = 1800;
@@ -247,7 +247,7 @@ public class CSVReading : MonoBehaviour {
         HeliProps.Add(O13);
 
         HeliPropertiesVariables O14 = new HeliPropertiesVariables();
-        O14.serial = 10;
+        O14.serial = 14;
         O14.HeliName = "F-35A";
         O14.HeliLv = 1;
         O14.HeliHP = 1800;
@@ -260,7 +260,7 @@ public class CSVReading : MonoBehaviour {
         HeliProps.Add(O14);
 
         HeliPropertiesVariables O15 = new HeliPropertiesVariables();
-        O15.serial = 10;
+        O15.serial = 15;
         O15.HeliName = "B-2 Spirit";
         O15.HeliLv = 1;
         O15.HeliHP = 1800;
@@ -273,7 +273,7 @@ public class CSVReading : MonoBehaviour {
         HeliProps.Add(O15);
 
         HeliPropertiesVariables O16 = new HeliPropertiesVariables();
-        O16.serial = 10;
+        O16.serial = 16;
         O16.HeliName = "Northrop";
         O16.HeliLv = 1;
         O16.HeliHP = 1800;
@@ -286,7 +286,7 @@ public class CSVReading : MonoBehaviour {
         HeliProps.Add(O16);
 
         HeliPropertiesVariables O17 = new HeliPropertiesVariables();
-        O17.serial = 10;
+        O17.serial = 17;
         O17.HeliName = "Thunderbolt";
         O17.HeliLv = 1;
         O17.HeliHP = 1800;
@@ -299,7 +299,7 @@ public class CSVReading : MonoBehaviour {
         HeliProps.Add(O17);
 
         HeliPropertiesVariables O18 = new HeliPropertiesVariables();
-        O18.serial = 10;
+        O18.serial = 18;
         O18.HeliName = "Fighting Falcon";
         O18.HeliLv = 1;
         O18.HeliHP = 1800;
@@ -312,7 +312,7 @@ public class CSVReading : MonoBehaviour {
         HeliProps.Add(O18);
 
         HeliPropertiesVariables O19 = new HeliPropertiesVariables();
-        O19.serial = 10;
+        O19.serial = 19;
         O19.HeliName = "Flicker";
         O19.HeliLv = 1;
         O19.HeliHP = 1800;
@@ -325,7 +325,7 @@ public class CSVReading : MonoBehaviour {
         HeliProps.Add(O19);
 
         HeliPropertiesVariables O20 = new HeliPropertiesVariables();
-        O20.serial = 10;
+        O20.serial = 20;
         O20.HeliName = "Ralvario11";
         O20.HeliLv = 1;
         O20.HeliHP = 1800;

@@ -142,7 +142,7 @@ public class GameManager : MonoBehaviour {
         FireBtnsPositions[3] = FastMissileBtn.transform.position;
         FireBtnsPositions[4] = SlowMissileBtn.transform.position;
         CountAllies();
-        Screen.sleepTimeout = 30;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		Time.timeScale = 1f;
 		CurrentGameState = GameState.GameStarting;
 		MyPlayer = GameObject.FindGameObjectWithTag ("Player");
@@ -710,7 +710,7 @@ public class GameManager : MonoBehaviour {
 		case 3:
 			LoadingImg.SetActive (true);
 			soundManager.PlayButtonSound ();
-			MainMenuManager.SelectedLevel = MainMenuManagerNew.SelectedLevel + 1;
+			MainMenuManagerNew.SelectedLevel = MainMenuManagerNew.SelectedLevel + 1;
 			Time.timeScale = 1f;
 			SceneManager.LoadScene (SceneManager.GetActiveScene ().buildIndex - 1);
 			Analytics.CustomEvent ("Next btn pressed at " + MainMenuManagerNew.SelectedLevel);

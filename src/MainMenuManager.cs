@@ -286,6 +286,7 @@ public class MainMenuManager : MonoBehaviour
                     {
                         SelectedHeli = Helis.Length - 1;
                         RightBtn.interactable = false;
+                        LeftBtn.interactable = true;
                     }
                     else
                     {
@@ -322,6 +323,7 @@ public class MainMenuManager : MonoBehaviour
                     {
                         LevelBtnIndex = LevelBtnsObj.Length - 1;
                         LevelRightBtn.interactable = false;
+                        levelLeftBtn.interactable = true;
                     }
                     else
                     {
@@ -340,6 +342,7 @@ public class MainMenuManager : MonoBehaviour
                     {
                         SelectedHeli = 0;
                         LeftBtn.interactable = false;
+                        RightBtn.interactable = true;
                     }
                     else
                     {
@@ -376,6 +379,7 @@ public class MainMenuManager : MonoBehaviour
                     {
                         LevelBtnIndex = 0;
                         levelLeftBtn.interactable = false;
+                        LevelRightBtn.interactable = true;
                     }
                     else
                     {

@@ -142,7 +142,7 @@ public class MainMenuManagerNew : MonoBehaviour {
                 }
                 else
                 {
-                    EpisodesPages[i].transform.GetChild(j).transform.GetChild(1).transform.gameObject.SetActive(false);
+                    EpisodesPages[i].transform.GetChild(j).transform.GetChild(1).transform.gameObject.SetActive(true);
                     EpisodesPages[i].transform.GetChild(j).transform.GetComponent<Button>().interactable = false;                   
                 }
                
@@ -240,7 +240,7 @@ public class MainMenuManagerNew : MonoBehaviour {
             HeliNextBtn.interactable = false;
             HeliPrevBtn.interactable = true;
         }
-        else if (TempUnlockedNumber <= 1) // when it is zero then any other condition will be executed which is bad    
+        else if (TempUnlockedNumber <= 0) // the first unlocked heli has none before it
         {
             HeliNextBtn.interactable = true;
             HeliPrevBtn.interactable = false;

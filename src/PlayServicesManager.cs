@@ -3,7 +3,7 @@
  * user panel, and posts locally saved career and endless best scores to their leaderboards. Start
  * activates the Play Games platform before anything else, because every later method goes through
  * Social or casts Social.Active and Social.localUser to Play Games types. Sign-in is asynchronous,
- * and its success callback runs the UI refresh and user fetch again. Each leaderboard post
+ * and its success callback runs the UI refresh, user fetch and leaderboard posts again. Each leaderboard post
  * compares the in-game best in PlayerPrefs against the last posted value, which is kept under its
  * own PlayerPrefs key.
  */
@@ -67,7 +67,7 @@ public class PlayServicesManager : MonoBehaviour
         SignIn();
         // Authenticate returns before sign-in finishes, so these calls see the state at launch.
         // Unless the player is already signed in, they show the signed-out buttons and both posts
-        // below skip; the posts run again only when these methods are called again.
+        // below skip; a successful sign-in runs the refresh and both posts again.
         DataShowHide();
         FetchUserMeta();
         
@@ -101,8 +101,8 @@ public class PlayServicesManager : MonoBehaviour
         // check if already authenticated then return else authenticate...
         if (!Social.localUser.authenticated)
         {
-            // On success the callback repeats the refresh done in Start; on failure the UI keeps
-            // its signed-out state.
+            // On success the callback repeats the refresh and the posts done in Start; on failure
+            // the UI keeps its signed-out state.
             Social.localUser.Authenticate((bool success) =>
             {
                 // if authenticated
@@ -113,6 +113,8 @@ public class PlayServicesManager : MonoBehaviour
                     // hide or show buttons
                     DataShowHide();
                     FetchUserMeta();
+                    PostToCareerLeaderboard();
+                    PostToEndlessLeaderboard();
                 }
                 else
                 {
@@ -239,9 +241,9 @@ public class PlayServicesManager : MonoBehaviour
             {
                 Social.ReportScore(CurrentHighest, "YOUR_CAREER_LEADERBOARD_ID", (bool success) =>
                 {
-                    // This write runs in the callback whatever success is, so the stored value
-                    // follows the last score sent.
-                    PlayerPrefs.SetInt("HighestInCareerBoard", CurrentHighest);
+                    // The posted best is stored only when the board took it, so a failed post is retried.
+                    if (success)
+                        PlayerPrefs.SetInt("HighestInCareerBoard", CurrentHighest);
                 });
             }
         }
@@ -260,7 +262,8 @@ public class PlayServicesManager : MonoBehaviour
             {
                 Social.ReportScore(CurrentHighest, "YOUR_ENDLESS_LEADERBOARD_ID", (bool success) =>
                 {
-                    PlayerPrefs.SetInt("HighestInEndlessBoard", CurrentHighest);
+                    if (success)
+                        PlayerPrefs.SetInt("HighestInEndlessBoard", CurrentHighest);
                 });
             }
         }

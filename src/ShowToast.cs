@@ -23,8 +23,8 @@ public class ShowToast : MonoBehaviour {
             AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             currentActivity = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 
-        this.toastString = toastString;
-        currentActivity.Call("runOnUiThread", new AndroidJavaRunnable(showToast));
+        // The field is set on the UI thread just before showToast reads it, so a later toast can't overwrite it first.
+        currentActivity.Call("runOnUiThread", new AndroidJavaRunnable(() => { this.toastString = toastString; showToast(); }));
     }
 
     /// <summary>

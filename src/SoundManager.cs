@@ -203,11 +203,14 @@ public class SoundManager : MonoBehaviour {
 
     public void PlayEmptyGunSound(Transform CurrentPos)
     {
-        GameObject g = (GameObject) Instantiate(audioSource);
-        g.GetComponent<AudioSource>().loop =false;
-        g.GetComponent<AudioSource>().clip = EmptyGunSound;
-        g.GetComponent<AudioSource>().pitch = Random.Range(0.75f,1.7f);
-        g.transform.position = CurrentPos.position;
+        if( PlayerPrefs.GetInt("sound") == 0 )
+        {
+            GameObject g = (GameObject) Instantiate(audioSource);
+            g.GetComponent<AudioSource>().loop =false;
+            g.GetComponent<AudioSource>().clip = EmptyGunSound;
+            g.GetComponent<AudioSource>().pitch = Random.Range(0.75f,1.7f);
+            g.transform.position = CurrentPos.position;
+        }
     }
 
     public void PlayBlastSound(Transform CurrentPosition)

@@ -72,9 +72,14 @@ namespace UnityEngine
     {
         public static int width { get; private set; } = 1280;
         public static int height { get; private set; } = 720;
-        public static int sleepTimeout = -2;
+        public static int sleepTimeout = SleepTimeout.SystemSetting;
         public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; }
-        internal static void ResetState() { width = 1280; height = 720; sleepTimeout = -2; }
+        internal static void ResetState() { width = 1280; height = 720; sleepTimeout = SleepTimeout.SystemSetting; }
+    }
+
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1, SystemSetting = -2;
     }
 
     public static class Handheld

@@ -2,6 +2,7 @@
 // refill missiles or revive, repair and skip.
 using UnityEngine;
 using UnityEngine.Advertisements;
+using UnityEngine.Analytics;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -68,9 +69,9 @@ namespace Tests
         {
             PlayLevel(4);
             Btn(3);
+            Assert.Equal((5, "Next btn pressed at 5"), (MainMenuManagerNew.SelectedLevel, Analytics.Events[^1]));
             Wait(0.2f);
             Assert.Equal(1, Scene);
-            Assert.Equal(5, MainMenuManager.SelectedLevel);
         }
 
         [Theory]

@@ -110,6 +110,7 @@ namespace Tests
                 PlayerPrefs.SetInt(board, lastPosted);
             }
             ToMenu();
+            Assert.Equal(posted ? new long[] { best } : null, Games.Scores.GetValueOrDefault(Career));
             BackToTheMenu();
             BackToTheMenu();
             foreach (var board in new[] { Career, Endless })
