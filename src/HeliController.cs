@@ -507,9 +507,9 @@ public class HeliController : MonoBehaviour
             CurEngineForce = MaxEngineForce;
         }
 
-        // The pivot follows the body's position every physics step.
+        // The pivot follows the body's position and heading every physics step.
         _heliPivot.transform.position = transform.position;
-        _heliPivot.transform.rotation = new Quaternion(0f, transform.rotation.y, 0f, _heliPivot.transform.rotation.w);
+        _heliPivot.transform.rotation = Quaternion.Euler(0f, transform.eulerAngles.y, 0f);
 
         if (_takeOff)
         {
