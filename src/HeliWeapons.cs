@@ -425,9 +425,10 @@ public class HeliWeapons : MonoBehaviour
 			direction = new Vector3(MyCamera.transform.forward.x, MyCamera.transform.forward.y + 0.11f, MyCamera.transform.forward.z);
 			directionForFire = new Vector3(MyCamera.transform.forward.x, MyCamera.transform.forward.y + 0.08f, MyCamera.transform.forward.z);
 			// Only hitForFire is used; it supplies the aim point when the sphere cast finds
-			// nothing.
-			if (Physics.Raycast(origin, directionForFire, out hitForFire, 500))
+			// nothing. When the ray hits nothing either, the point is the ray's far end.
+			if (!Physics.Raycast(origin, directionForFire, out hitForFire, 500))
 			{
+				hitForFire.point = origin + directionForFire.normalized * 500;
 			}
 
 

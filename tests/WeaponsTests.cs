@@ -100,6 +100,18 @@ namespace Tests
             Assert.Equal(arrow, gm.BuyMissileArrow.activeSelf);
         }
 
+        // Level 6 has no enemies; tilted back, the camera looks up past the helicopter into open sky.
+        [Fact]
+        public void AimedAtOpenSkyTheGunsFireAlongTheAim()
+        {
+            PlayLevel(6);
+            Input.SetAcceleration(new Vector3(0, -1, 0));
+            Wait(2);
+            Click("GameManager.OnBtnClick", 7);
+            Assert.Equal(49, Weapons.Bullets);
+            Assert.InRange(Vector3.Angle(Find<CameraSmoothFollow>().transform.forward, Weapons.FireBulletsPivot[0].transform.forward), 0f, 10f);
+        }
+
         [Fact]
         public void GunsHoldFireWhileTheCameraLooksAwayFromTheHeading()
         {
