@@ -165,11 +165,11 @@ public class PlayerHeightSetting : MonoBehaviour {
             heliController.HeliMaxHeight = Mathf.SmoothStep(heliController.HeliMaxHeight,TempHeliMaxHeight , Time.deltaTime*1f);
         }
 
-        // Distances are measured from each stored hit point to this object, whether or not that
-        // ray hit this frame.
-        distance1 = Vector3.Distance(hit1.point,transform.position);
-        distance2 = Vector3.Distance(hit2.point, transform.position);
-        distance3 = Vector3.Distance(hit3.point,transform.position);
+        // Distances are measured from each hit point to this object; a ray that hit nothing this
+        // frame counts as infinitely far.
+        distance1 = hit1.collider ? Vector3.Distance(hit1.point,transform.position) : Mathf.Infinity;
+        distance2 = hit2.collider ? Vector3.Distance(hit2.point, transform.position) : Mathf.Infinity;
+        distance3 = hit3.collider ? Vector3.Distance(hit3.point,transform.position) : Mathf.Infinity;
 
         if (distance1 < 25 || distance2 < 25 || distance3 < 25)
         {
