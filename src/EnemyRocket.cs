@@ -20,7 +20,10 @@ public class EnemyRocket : MonoBehaviour {
         power = 400f;
         radius = 15f;
         Myplayer = GameObject.FindGameObjectWithTag("Player");
-        transform.LookAt(Myplayer.transform.position);
+        // A guided rocket starts toward the player it homes on; any other keeps the aim its
+        // firer gave it.
+        if (IsGuidedMissile)
+            transform.LookAt(Myplayer.transform.position);
         Invoke("DestroyMissile", 6);
         homingSensitivity = 15f;
         soundManager = FindObjectOfType<SoundManager>();

@@ -293,8 +293,8 @@ public class EnemyTankAI : MonoBehaviour
                                 {
                                     TempObj.transform.GetComponent<EnemyRocket>().IsGuidedMissile = true;
                                 }
-                                TempObj.transform.LookAt(AlliesObjects[0].transform.position);
                                 TempObj.transform.position = Firepoints[i].transform.position;
+                                TempObj.transform.LookAt(AlliesObjects[0].transform.position);
                             }
                             else if (currentWeapon == Weapon.bullets)
                             {
@@ -397,8 +397,8 @@ public class EnemyTankAI : MonoBehaviour
                 {
                     rocketobj.transform.GetComponent<EnemyRocket>().IsGuidedMissile = true;
                 }
-                rocketobj.transform.LookAt(Player.transform.position);
                 rocketobj.transform.position = Firepoints[i].transform.position;
+                rocketobj.transform.LookAt(Player.transform.position);
             }
             else if (currentWeapon == Weapon.bullets)
             {

@@ -139,6 +139,14 @@ namespace Tests
         }
 
         [Fact]
+        public void TanksOutOfThePlayersReachAimTheirRocketsAtTheConvoy()
+        {
+            PlayLevel(11);
+            Wait(20);
+            Assert.Equal(1000, Values.GetPlayerHealth());
+        }
+
+        [Fact]
         public void AnEnemyShellTakesHalfItsPowerFromAnAllyAndAKilledAllyLowersTheCount()
         {
             var gm = PlayLevel(11);
