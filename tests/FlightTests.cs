@@ -178,6 +178,30 @@ namespace Tests
             Assert.InRange(Heli.transform.position.y, low, high);
         }
 
+        // Knocked nose-down, the body is levelled again; the rotor pivot takes its heading and stays a true rotation.
+        [Fact]
+        public void TheRotorPivotTakesTheBodysHeadingAsATrueRotation()
+        {
+            PlayLevel(1);
+            Heli.transform.rotation = Quaternion.Euler(30, 60, 0);
+            Wait(2 * Host.FrameLength);
+            var q = Heli.transform.GetChild(0).Find("HeliPivot").rotation;
+            Assert.Equal(1f, Mathf.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w), 3);
+            Assert.InRange(Mathf.DeltaAngle(Heli.transform.eulerAngles.y, q.eulerAngles.y), -3f, 3f);
+        }
+
+        // Low over the map's centre (controls off, so no lift throws it up), the forward probe sees nothing: only the
+        // ground 10 below sets the ceiling, 10 + 16 - 10.
+        [Fact]
+        public void AProbeThatMissesCountsAsNoHit()
+        {
+            PlayLevel(1);
+            Heli.EnableControls = false;
+            Heli.transform.position = new Vector3(0, 10, -5);
+            Wait(Host.FrameLength);
+            Assert.Equal(16f, Heli.HeliMaxHeight, 1);
+        }
+
         [Fact]
         public void NearingTheMapEdgeShowsTheBoundaryWarning()
         {
