@@ -70,6 +70,7 @@ public class EnemyRocket : MonoBehaviour {
     }
 
     void DestroyMissile() {
+        CancelInvoke("DestroyMissile");
         isMoving = false;
         gameObject.GetComponent<AudioSource>().Stop();
         FindObjectOfType<SoundManager>().PlayBlastSound(gameObject.transform);

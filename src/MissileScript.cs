@@ -202,7 +202,7 @@ public class MissileScript : MonoBehaviour {
             // moving to the prey       
             if (target != null)
             {
-                homingSensitivity = Mathf.Lerp(0, FinalHomingSens, Time.deltaTime * 15f);
+                homingSensitivity = Mathf.Lerp(homingSensitivity, FinalHomingSens, Time.deltaTime * 15f);
                 Vector3 relativePos = target.transform.position - transform.position;
                 Quaternion tempRotation = Quaternion.LookRotation(relativePos);
                 transform.rotation = Quaternion.Slerp(transform.rotation, tempRotation, homingSensitivity * Time.deltaTime);
@@ -301,6 +301,7 @@ public class MissileScript : MonoBehaviour {
 
     void DestroyMissile()
     {
+        CancelInvoke("DestroyMissile");
         if (Explosion != null)
             Instantiate(Explosion, transform.position, Quaternion.identity);
 
