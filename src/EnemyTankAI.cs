@@ -373,7 +373,7 @@ public class EnemyTankAI : MonoBehaviour
     {
         ScanningDaltaTime = 0;
         AlliesObjects.Clear();
-        Collider[] cols = Physics.OverlapSphere(gameObject.transform.position, valuesSettingScript.FiringDistanceTank);
+        Collider[] cols = Physics.OverlapSphere(gameObject.transform.position, FiringDistanceFromPlayer);
 
         for (int i = 0; i < cols.Length; i++)
         {
@@ -618,7 +618,7 @@ public class EnemyTankAI : MonoBehaviour
                         child.transform.gameObject.GetComponent<EnemyTankAI>().enabled = true;
                         child.transform.gameObject.GetComponent<SWS.splineMove>().enabled = true;
                         child.transform.gameObject.GetComponent<BoxCollider>().enabled = true;
-                        return;
+                        break;
                     }
                 }
             }
