@@ -82,10 +82,8 @@ public class AlliesScript : MonoBehaviour {
 							bullet.GetComponent<ExplodingProjectile> ().IsAutoFired = true;
 						}
 
-
+						FireDelay = Random.Range (FireDelayMin, FireDelayMax);
 					}
-
-					FireDelay = Random.Range (FireDelayMin, FireDelayMax);
 				} else {
 					ReScan ();
 				}
@@ -122,7 +120,7 @@ public class AlliesScript : MonoBehaviour {
 
 	void ReScan(){
 		TargetedObjects.Clear ();
-		Collider[] colliders = Physics.OverlapSphere (gameObject.transform.position, 60f);
+		Collider[] colliders = Physics.OverlapSphere (gameObject.transform.position, FiringDistance);
 
 		if (colliders.Length > 0) {
 
