@@ -72,9 +72,8 @@ public class PlayerHeightSetting : MonoBehaviour {
 
         if (BoundryImage==null)
         {
-            // With no image assigned, one is loaded from Resources 0.2 seconds later. Until then
-            // BoundryImage is null.
-            Invoke("LoadBoundryImage", 0.2f);
+            // With no image assigned, one is loaded from Resources now, before Update uses it.
+            LoadBoundryImage();
         }
         else
         {
@@ -217,14 +216,14 @@ public class PlayerHeightSetting : MonoBehaviour {
             }
 
             // The warning appears only below 9 units, and only if some ray hit a boundary. The ray
-            // used to place the image is the first, in order 1 to 3, that is under 10 units.
+            // used to place the image is the first boundary ray, in order 1 to 3, under 10 units.
             if (distance1 < 9 || distance2 < 9 || distance3 < 9)
             {
                 if (IsBoundry1 || IsBoundry2 || IsBoundry3)
                 {
                     BoundryImage.SetActive(true);
 
-                    if (distance1 < 10)
+                    if (IsBoundry1 && distance1 < 10)
                     {
                         // The image keeps the helicopter's x and y and takes the z of the hit
                         // point. It copies the rotation of the struck collider's transform.
@@ -235,7 +234,7 @@ public class PlayerHeightSetting : MonoBehaviour {
                             BoundryImage.transform.rotation = hit1.collider.transform.rotation;
                         }
                     }
-                    else if (distance2 < 10)
+                    else if (IsBoundry2 && distance2 < 10)
                     {
                         Vector3 transPlayer = new Vector3(heliController.transform.position.x, heliController.transform.position.y, hit2.point.z);
                         BoundryImage.transform.position = transPlayer;
@@ -244,7 +243,7 @@ public class PlayerHeightSetting : MonoBehaviour {
                             BoundryImage.transform.rotation = hit2.collider.transform.rotation;
                         }
                     }
-                    else if (distance3 < 10)
+                    else if (IsBoundry3 && distance3 < 10)
                     {
                         Vector3 transPlayer = new Vector3(heliController.transform.position.x, heliController.transform.position.y, hit3.point.z);
                         BoundryImage.transform.position = transPlayer;
@@ -267,9 +266,9 @@ public class PlayerHeightSetting : MonoBehaviour {
 
         else
         {
-            // Nothing was within 25 units, so easing resumes next frame. The warning image is left
-            // in whatever state it had.
+            // Nothing was within 25 units, so easing resumes next frame and the warning is hidden.
             IsExitCollider = true;
+            BoundryImage.SetActive(false);
             return;
         }
 
