@@ -26,7 +26,7 @@ public class MovementScript : MonoBehaviour {
     public bool IsAlly;
     /// <summary>
     /// Records that the spline was paused because the game was not in GamePlay, so Resume is called
-    /// only once when play returns.
+    /// only once when play returns, and not for a unit found destroyed or dead.
     /// </summary>
     private bool shouldMove;
 
@@ -73,7 +73,7 @@ public class MovementScript : MonoBehaviour {
         }
 
 
-        if (shouldMove)
+        if (shouldMove && !oneTime)
         {
             gameObject.GetComponent<SWS.splineMove>().Resume();
             shouldMove = false;
@@ -174,11 +174,13 @@ public class MovementScript : MonoBehaviour {
     }
 
     /// <summary>
-    /// Called through Invoke after the random stay time from MinStayValue to MaxStayValue.
+    /// Called through Invoke after the random stay time from MinStayValue to MaxStayValue. A unit
+    /// found destroyed or dead meanwhile stays where it is.
     /// </summary>
     void StartMove()
     {
-        gameObject.GetComponent<SWS.splineMove>().Resume();
+        if (!oneTime)
+            gameObject.GetComponent<SWS.splineMove>().Resume();
     }
 
 }
