@@ -139,14 +139,14 @@ public class Cam2 : MonoBehaviour
             h = Mathf.Lerp(h, rotSpeed, Time.deltaTime*1f );
         }
 
-        if (height < 2f)
-            height = 2f;
-        else if (height > 4f)
-            height = 4f;
         if (bothDir)
             height -= v * 0.1f;
         else
             height -= v * 0.06f;
+        if (height < 2f)
+            height = 2f;
+        else if (height > 4f)
+            height = 4f;
         if (!playerCar)
             return;
         if (playerRigid != playerCar.GetComponent<Rigidbody>())

@@ -58,6 +58,7 @@ public class PlayerAutoShooting : MonoBehaviour {
         if (shouldAutoFire)
         {
 
+            origin = RayOriginobj.transform.position;
             direction = new Vector3(RayOriginobj.transform.forward.x,
                                     RayOriginobj.transform.forward.y,
                                     RayOriginobj.transform.forward.z) ;

@@ -91,7 +91,7 @@ public class enemycar : MonoBehaviour
         {
             enginesmoke.SetActive(true);
         }
-        if (health <= 0)
+        if (health <= 0 && !dead)
         {
             
             GameObject a = Instantiate(explosion,transform.position,Quaternion.identity) as GameObject;

@@ -44,9 +44,8 @@ public class rotateAround : MonoBehaviour {
                 transform.position = new Vector3(Obj.transform.position.x, transform.position.y, Obj.transform.position.z);
                 break;
             case Objct.HeliTailRotor:
-                // Turns 10 degrees per frame, not scaled by deltaTime, so the spin rate rises with
-                // frame rate.
-                transform.Rotate(Vector3.forward * 10);
+                // Turns 300 degrees per second, 10 a frame at 30 frames per second.
+                transform.Rotate(Vector3.forward * Time.deltaTime * 300);
                 break;
             default:
                 break;
