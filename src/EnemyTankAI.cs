@@ -293,8 +293,8 @@ public class EnemyTankAI : MonoBehaviour
                                 {
                                     TempObj.transform.GetComponent<EnemyRocket>().IsGuidedMissile = true;
                                 }
-                                TempObj.transform.LookAt(AlliesObjects[0].transform.position);
                                 TempObj.transform.position = Firepoints[i].transform.position;
+                                TempObj.transform.LookAt(AlliesObjects[0].transform.position);
                             }
                             else if (currentWeapon == Weapon.bullets)
                             {
@@ -373,7 +373,7 @@ public class EnemyTankAI : MonoBehaviour
     {
         ScanningDaltaTime = 0;
         AlliesObjects.Clear();
-        Collider[] cols = Physics.OverlapSphere(gameObject.transform.position, valuesSettingScript.FiringDistanceTank);
+        Collider[] cols = Physics.OverlapSphere(gameObject.transform.position, FiringDistanceFromPlayer);
 
         for (int i = 0; i < cols.Length; i++)
         {
@@ -397,8 +397,8 @@ public class EnemyTankAI : MonoBehaviour
                 {
                     rocketobj.transform.GetComponent<EnemyRocket>().IsGuidedMissile = true;
                 }
-                rocketobj.transform.LookAt(Player.transform.position);
                 rocketobj.transform.position = Firepoints[i].transform.position;
+                rocketobj.transform.LookAt(Player.transform.position);
             }
             else if (currentWeapon == Weapon.bullets)
             {
@@ -618,7 +618,7 @@ public class EnemyTankAI : MonoBehaviour
                         child.transform.gameObject.GetComponent<EnemyTankAI>().enabled = true;
                         child.transform.gameObject.GetComponent<SWS.splineMove>().enabled = true;
                         child.transform.gameObject.GetComponent<BoxCollider>().enabled = true;
-                        return;
+                        break;
                     }
                 }
             }
