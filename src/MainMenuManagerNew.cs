@@ -99,6 +99,8 @@ public class MainMenuManagerNew : MonoBehaviour {
             }
             if (LockString == "no")
             {
+                // A heli bought before the current one moves it up the unlocked order, so its place is counted here.
+                if (i == currentSelectedheli) TempUnlockedNumber = TotalUnlockedHeli;
                 TotalUnlockedHeli++;
                 
                 if (i != 0 && i <= LockedHeliBtnsParent.transform.childCount)
