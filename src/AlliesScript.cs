@@ -78,7 +78,7 @@ public class AlliesScript : MonoBehaviour {
 
 						for (int i = 0; i < firePivot.Length; i++) {
 							firePivot [i].transform.LookAt (TargetedObjects [0].transform.position);
-							GameObject bullet = Instantiate (AlliesBullet, firePivot [i].transform.position, firePivot [i].transform.rotation) as GameObject;
+							GameObject bullet = Instantiate (AlliesBullet, firePivot [i].transform.position, firePivot [i].transform.rotation);
 							bullet.GetComponent<ExplodingProjectile> ().IsAutoFired = true;
 						}
 

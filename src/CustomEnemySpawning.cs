@@ -31,7 +31,7 @@ public class CustomEnemySpawning : MonoBehaviour {
 
 		EnemiesCounter++;
 
-		CurrentObject = Instantiate (EnemyPrefab, WayPointOrPointToSpawn.transform.position, Quaternion.identity) as GameObject;
+		CurrentObject = Instantiate (EnemyPrefab, WayPointOrPointToSpawn.transform.position, Quaternion.identity);
 		CurrentObject.GetComponent<EnemyTankAI> ().IsFire = true;
 		CurrentObject.transform.localScale *= 1.5f;
 		int rand = Random.Range (0, 2);

@@ -57,7 +57,7 @@ public class EnemiesSpawning : MonoBehaviour {
 	void SpawnTank(){
 
 		int rand = Random.Range (0, SpawnPoints.Length);
-		GameObject tanknew = Instantiate (EnemyTank, SpawnPoints [rand].transform.position, SpawnPoints [rand].transform.rotation) as GameObject;
+		GameObject tanknew = Instantiate (EnemyTank, SpawnPoints [rand].transform.position, SpawnPoints [rand].transform.rotation);
 
 		tanknew.tag = targetTag;
 
@@ -78,7 +78,7 @@ public class EnemiesSpawning : MonoBehaviour {
 
 		int rand = Random.Range(0, SpawnPoints.Length);
 		GameObject enemyS = Instantiate (EnemySoldier, SpawnPoints [rand].transform.position, 
-			SpawnPoints [rand].transform.rotation) as GameObject;
+			SpawnPoints [rand].transform.rotation);
 		enemyS.tag = tempEnemy;
 		if(!enemyS.GetComponent<SWS.splineMove>()){
 			enemyS.AddComponent<SWS.splineMove> ();
