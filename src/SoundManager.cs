@@ -124,11 +124,11 @@ public class SoundManager : MonoBehaviour {
         }
     }
 
-    public void PlayMissileFireSound(int aa)
+    public void PlayMissileFireSound(int soundCode)
     {
         if( PlayerPrefs.GetInt("sound") == 0 )
         {
-            switch (aa)
+            switch (soundCode)
             {
                 case 11:
                     if(!MissileFireSoundFast.isPlaying)
@@ -177,7 +177,7 @@ public class SoundManager : MonoBehaviour {
     {
         if( PlayerPrefs.GetInt("sound") == 0 )
         {
-            GameObject g = (GameObject) Instantiate(audioSource);
+            GameObject g = Instantiate(audioSource);
             
             g.GetComponent<AudioSource>().loop =false;
             g.GetComponent<AudioSource>().clip = BulletHitSound;
@@ -191,7 +191,7 @@ public class SoundManager : MonoBehaviour {
         if( PlayerPrefs.GetInt("sound") == 0 )
         { 
             print("bullet");
-            GameObject g = (GameObject) Instantiate(audioSource);
+            GameObject g = Instantiate(audioSource);
             g.GetComponent<AudioSource>().loop =false;
             g.GetComponent<AudioSource>().clip = BulletShootSound[IndexBulletShootSound];
             g.GetComponent<AudioSource>().volume = Random.Range(MinVol,MaxVol);
@@ -205,7 +205,7 @@ public class SoundManager : MonoBehaviour {
     {
         if( PlayerPrefs.GetInt("sound") == 0 )
         {
-            GameObject g = (GameObject) Instantiate(audioSource);
+            GameObject g = Instantiate(audioSource);
             g.GetComponent<AudioSource>().loop =false;
             g.GetComponent<AudioSource>().clip = EmptyGunSound;
             g.GetComponent<AudioSource>().pitch = Random.Range(0.75f,1.7f);
@@ -217,7 +217,7 @@ public class SoundManager : MonoBehaviour {
     {
         if( PlayerPrefs.GetInt("sound") == 0 )
         { 
-            GameObject g = (GameObject) Instantiate(audioSource);
+            GameObject g = Instantiate(audioSource);
             g.GetComponent<AudioSource>().loop =false;
             g.GetComponent<AudioSource>().clip = BlastSound;
             g.GetComponent<AudioSource>().pitch = Random.Range(0.65f,2f);
@@ -226,9 +226,9 @@ public class SoundManager : MonoBehaviour {
         }
     }
 
-    public void PlayMissileAlertSound(int aaa)
+    public void PlayMissileAlertSound(int alertState)
     {
-        if( PlayerPrefs.GetInt("sound") == 0 && aaa == 1 )
+        if( PlayerPrefs.GetInt("sound") == 0 && alertState == 1 )
         {
             if(!MissileAlertSnd.isPlaying)
             {
@@ -247,7 +247,7 @@ public class SoundManager : MonoBehaviour {
     {
         if( PlayerPrefs.GetInt("sound") == 0 )
         {
-            GameObject g = (GameObject) Instantiate(audioSource);
+            GameObject g = Instantiate(audioSource);
             g.GetComponent<AudioSource>().loop =false;
             g.GetComponent<AudioSource>().clip = MissilePassingSound;
             g.GetComponent<AudioSource>().volume = Random.Range(0.2f,0.8f);
@@ -260,7 +260,7 @@ public class SoundManager : MonoBehaviour {
     {
         if( PlayerPrefs.GetInt("sound") == 0 )
         {
-            GameObject g = (GameObject) Instantiate(audioSource);
+            GameObject g = Instantiate(audioSource);
             g.GetComponent<AudioSource>().loop =false;
             g.GetComponent<AudioSource>().clip = bulletPassingSound[Random.Range(0,bulletPassingSound.Length)];
             g.GetComponent<AudioSource>().volume = Random.Range(0.5f,1f);
@@ -273,7 +273,7 @@ public class SoundManager : MonoBehaviour {
     {
         if( PlayerPrefs.GetInt("sound") == 0 )
         {
-            GameObject g = (GameObject) Instantiate(audioSource);
+            GameObject g = Instantiate(audioSource);
             g.GetComponent<AudioSource>().loop = false;
             g.GetComponent<AudioSource>().clip = SupplyReceiveSound;
             g.GetComponent<AudioSource>().volume = 1;
