@@ -105,10 +105,10 @@ public class GeneraliseMaterials : MonoBehaviour {
 		}
 	}
 
-	void SetSkyBoxAndColors(int aa){
-		RenderSettings.skybox = skyboxesAndValues [aa].SkyboxMaterial;
-		DayWater.GetComponent<Renderer>().material = skyboxesAndValues[aa].Watermaterial;
-		RenderSettings.fogColor = skyboxesAndValues [aa].FogColor;
+	void SetSkyBoxAndColors(int index){
+		RenderSettings.skybox = skyboxesAndValues [index].SkyboxMaterial;
+		DayWater.GetComponent<Renderer>().material = skyboxesAndValues[index].Watermaterial;
+		RenderSettings.fogColor = skyboxesAndValues [index].FogColor;
 	}
 
 

@@ -254,8 +254,8 @@ public class MainMenuManagerNew : MonoBehaviour {
     
      
 
-    public void GoToTutorialScene(int aa) {
-        if (aa==0)
+    public void GoToTutorialScene(int choice) {
+        if (choice==0)
         {
             TutorialMessageBox.SetActive(false);
             LoadingPanel.SetActive(true);

@@ -267,9 +267,9 @@ public class TutorialManager : MonoBehaviour {
 
     }
 
-    public void OnHideBtn(int ii)
+    public void OnHideBtn(int BtnNumber)
     {
-         switch(ii)
+         switch(BtnNumber)
          { 
              case 1:        forwardBtnArrow.SetActive(false);
                             HeliDirectionArrow.SetActive(true);
