@@ -111,9 +111,9 @@ public class Cam2 : MonoBehaviour
             if (MouseDistance >= 5f && oneTime)
             {
                 oneTime = false;
-                float num1 = Mathf.Abs(initialPos.x - Input.mousePosition.x);
-                float num2 = Mathf.Abs(initialPos.y - Input.mousePosition.y);
-                if (num1 > num2)
+                float horizontalDrag = Mathf.Abs(initialPos.x - Input.mousePosition.x);
+                float verticalDrag = Mathf.Abs(initialPos.y - Input.mousePosition.y);
+                if (horizontalDrag > verticalDrag)
                 {
                     bothDir = true;
                     OneDir = true;
@@ -166,18 +166,16 @@ public class Cam2 : MonoBehaviour
     {
         if (!playerCar || !playerRigid)
             return;
-        float num1 = playerRigid.transform.InverseTransformDirection(playerRigid.velocity).z * 3f;
-        float y1 = playerCar.eulerAngles.y;
-        float num2 = playerCar.position.y + height;
-        float y2 = transform.eulerAngles.y;
-        float y3 = transform.position.y;
+        float wantedHeight = playerCar.position.y + height;
+        float currentRotationAngle = transform.eulerAngles.y;
+        float currentHeight = transform.position.y;
         if (useSmoothRotation)
             rotationDamping = Mathf.Lerp(0f, 5f, playerRigid.velocity.magnitude * 3f / 40f);
-        float y4 = Mathf.Lerp(y3, num2 + Mathf.Lerp(-1f, 0.0f, playerRigid.velocity.magnitude * 3f / 20f), heightDamping * Time.deltaTime);
-        var rotation = Quaternion.Euler(0, y2, 0);
+        float newHeight = Mathf.Lerp(currentHeight, wantedHeight + Mathf.Lerp(-1f, 0.0f, playerRigid.velocity.magnitude * 3f / 20f), heightDamping * Time.deltaTime);
+        var rotation = Quaternion.Euler(0, currentRotationAngle, 0);
         transform.position = playerCar.position;
         transform.position -= rotation * Vector3.forward * distance;
-        transform.position = new Vector3(transform.position.x, y4, transform.position.z);
+        transform.position = new Vector3(transform.position.x, newHeight, transform.position.z);
         transform.LookAt(new Vector3(playerCar.position.x, playerCar.position.y + heightOffset, playerCar.position.z));
         transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, Mathf.Clamp(tiltAngle, -10f, 10f)); 
     }

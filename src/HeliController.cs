@@ -409,9 +409,7 @@ public class HeliController : MonoBehaviour
     float CameraValues(float cameraVal)
     {
         // Example: 0.5 gives about 0.177. A negative input gives NaN.
-        float returnval = Mathf.Pow(cameraVal,2.5f);
-
-        return returnval;
+        return Mathf.Pow(cameraVal,2.5f);
     }
 
     private void LateUpdate()

@@ -84,8 +84,7 @@ public class MissileScript : MonoBehaviour {
                 break;
 
             case MissileTypes.ThickSlowSpeed:
-                float playerN = player.GetComponent<Rigidbody>().velocity.magnitude;
-                FinalSpeed = SpeedOfMissile + playerN;
+                FinalSpeed = SpeedOfMissile + player.GetComponent<Rigidbody>().velocity.magnitude;
                 Invoke("DestroyMissile", 8f);
                 Invoke("StartMoving", StayDelayTimeAfterFire);
                 MissileHitPower = ValuesSettingScript.instance.playerParameters[MainMenuManagerNew.currentSelectedheli].SlowMissilePower;
@@ -101,28 +100,28 @@ public class MissileScript : MonoBehaviour {
 
         if (target != null)
         {
-            float d = Vector3.Distance(this.gameObject.transform.position, target.transform.position);
-            float A;
-            if (d > 100)
+            float distanceToTarget = Vector3.Distance(this.gameObject.transform.position, target.transform.position);
+            float distanceFactor;
+            if (distanceToTarget > 100)
             {
-                A = 100f + ((d - 100) / 5f);
+                distanceFactor = 100f + ((distanceToTarget - 100) / 5f);
             }
             else
             {
-                A = 100f - ((100 - d) / 3f);
+                distanceFactor = 100f - ((100 - distanceToTarget) / 3f);
             }
 
-            float B;
+            float speedFactor;
             if(FinalSpeed > 100)
             {
-                B = 100f + (FinalSpeed - 100 )*2;
+                speedFactor = 100f + (FinalSpeed - 100 )*2;
             }
             else
             {
-                B = 100f - (100 - FinalSpeed) * 1f;
+                speedFactor = 100f - (100 - FinalSpeed) * 1f;
             }
 
-            FinalHomingSens = (100f/A * 15f * B) / 100f;
+            FinalHomingSens = (100f/distanceFactor * 15f * speedFactor) / 100f;
         }
        
     }

@@ -86,7 +86,7 @@ public class PlayerHeightSetting : MonoBehaviour {
     void LoadBoundryImage()
     {
         GameObject g = Resources.Load("BoundaryImage") as GameObject;
-        BoundryImage = Instantiate(g, gameObject.transform.position, Quaternion.identity)as GameObject;
+        BoundryImage = Instantiate(g, gameObject.transform.position, Quaternion.identity);
         BoundryImage.SetActive(false);
     }
 
@@ -227,8 +227,7 @@ public class PlayerHeightSetting : MonoBehaviour {
                     {
                         // The image keeps the helicopter's x and y and takes the z of the hit
                         // point. It copies the rotation of the struck collider's transform.
-                        Vector3 transPlayer = new Vector3(heliController.transform.position.x, heliController.transform.position.y, hit1.point.z);
-                        BoundryImage.transform.position = transPlayer;
+                        BoundryImage.transform.position = new Vector3(heliController.transform.position.x, heliController.transform.position.y, hit1.point.z);
                         if (hit1.collider)
                         {
                             BoundryImage.transform.rotation = hit1.collider.transform.rotation;
@@ -236,8 +235,7 @@ public class PlayerHeightSetting : MonoBehaviour {
                     }
                     else if (IsBoundry2 && distance2 < 10)
                     {
-                        Vector3 transPlayer = new Vector3(heliController.transform.position.x, heliController.transform.position.y, hit2.point.z);
-                        BoundryImage.transform.position = transPlayer;
+                        BoundryImage.transform.position = new Vector3(heliController.transform.position.x, heliController.transform.position.y, hit2.point.z);
                         if (hit2.collider)
                         {
                             BoundryImage.transform.rotation = hit2.collider.transform.rotation;
@@ -245,8 +243,7 @@ public class PlayerHeightSetting : MonoBehaviour {
                     }
                     else if (IsBoundry3 && distance3 < 10)
                     {
-                        Vector3 transPlayer = new Vector3(heliController.transform.position.x, heliController.transform.position.y, hit3.point.z);
-                        BoundryImage.transform.position = transPlayer;
+                        BoundryImage.transform.position = new Vector3(heliController.transform.position.x, heliController.transform.position.y, hit3.point.z);
                         if (hit3.collider)
                         {
                             BoundryImage.transform.rotation = hit3.collider.transform.rotation;
