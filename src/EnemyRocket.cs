@@ -75,24 +75,23 @@ public class EnemyRocket : MonoBehaviour {
         gameObject.GetComponent<AudioSource>().Stop();
         FindObjectOfType<SoundManager>().PlayBlastSound(gameObject.transform);
 
-        Vector3 explosionPos = transform.position;
         Destroy(gameObject, 0.5f);
         Instantiate(Explosion, transform.position, Quaternion.identity);
         gameObject.GetComponent<Rigidbody>().Sleep();
         gameObject.GetComponent<BoxCollider>().enabled = false;
         gameObject.transform.GetChild(0).transform.gameObject.SetActive(false);
         gameObject.transform.GetChild(1).transform.gameObject.SetActive(false);
-        var warningSounds = GameObject.FindGameObjectsWithTag("enemymissile");
+        var enemyMissiles = GameObject.FindGameObjectsWithTag("enemymissile");
         IsGuidedMissile = false;
-        bool FoundNotMissile = false;
-        for (int i = 0; i < warningSounds.Length; i++)
+        bool FoundGuidedMissile = false;
+        for (int i = 0; i < enemyMissiles.Length; i++)
         {
-            if (warningSounds[i].GetComponent<EnemyRocket>().IsGuidedMissile)
+            if (enemyMissiles[i].GetComponent<EnemyRocket>().IsGuidedMissile)
             {
-                FoundNotMissile = true;
+                FoundGuidedMissile = true;
             }
         }
-        if (FoundNotMissile == false)
+        if (FoundGuidedMissile == false)
         {
             soundManager.PlayMissileAlertSound(0);
             gameManager.MissileAlertImg.SetActive(false);

@@ -10,10 +10,6 @@ public class HeliSounds : MonoBehaviour
     private float heliSpeed;
     private HeliController heliController;
     bool isHeliSound;
-    public HeliSounds()
-    {
-    }
-
     private void Awake()
     {
         gameManager = FindObjectOfType<GameManager>();

@@ -22,7 +22,7 @@ public class enemycar : MonoBehaviour
     public float accuracy;
     public float timer;
     public float firingrate = 1;
-    GameObject player;
+    GameObject target;
     public enum CurrentState { firing, moving };
     
     CurrentState state = CurrentState.moving;
@@ -31,7 +31,7 @@ public class enemycar : MonoBehaviour
     
     {
         // The vehicle's target is the first object tagged "Enemy", found once at Start.
-        player = GameObject.FindGameObjectWithTag("Enemy");
+        target = GameObject.FindGameObjectWithTag("Enemy");
         state = CurrentState.moving;
         gameObject.GetComponent<NavMeshAgent>().SetDestination(attackpoint.transform.position);
         gameObject.GetComponent<NavMeshAgent>().speed =8;
@@ -54,7 +54,7 @@ public class enemycar : MonoBehaviour
             {
                 if (state == CurrentState.firing)
                 {
-                    Vector3 dir = player.transform.position - transform.position;
+                    Vector3 dir = target.transform.position - transform.position;
                     dir.y = 0;
                     // The turn starts from the vehicle body's rotation, not the gun's. The step
                     // limit is Time.time * 2 degrees, which grows over the session; at 10 seconds
@@ -94,8 +94,8 @@ public class enemycar : MonoBehaviour
         if (health <= 0 && !dead)
         {
             
-            GameObject a = Instantiate(explosion,transform.position,Quaternion.identity) as GameObject;
-            a.transform.parent = null;
+            GameObject explosionObj = Instantiate(explosion,transform.position,Quaternion.identity);
+            explosionObj.transform.parent = null;
             dead = true;
             Destroy(gameObject);
         }
