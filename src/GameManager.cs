@@ -323,7 +323,7 @@ public class GameManager : MonoBehaviour {
 		} else {
 			NitroButton.SetActive (false);
 		}
-		NitroDaltaTime1 = heliController.NitroBoostTime;
+		NitroBoostDaltaTime = heliController.NitroBoostTime;
         TempMediumMissile = heliWeapons.RocketsMedium;
         TempFastMissile = heliWeapons.RocketsFast;
         TempSlowMissile = heliWeapons.RocketsSlow;
@@ -631,22 +631,22 @@ public class GameManager : MonoBehaviour {
 			}
 		}
 		if (heliController.IsNitro) {
-			NitroDaltaTime1 -= Time.deltaTime;
+			NitroBoostDaltaTime -= Time.deltaTime;
 			if (NitroRefillImg.fillAmount > 0) {
-				NitroRefillImg.fillAmount = ((NitroDaltaTime1)/heliController.NitroBoostTime)* 1f;
+				NitroRefillImg.fillAmount = ((NitroBoostDaltaTime)/heliController.NitroBoostTime)* 1f;
 			} else {
 				heliController.IsNitro = false;
 			}
-			NitroDaltaTime2 = (NitroRefillImg.fillAmount)*heliController.NitroRefillTime;
+			NitroRefillDaltaTime = (NitroRefillImg.fillAmount)*heliController.NitroRefillTime;
 		} else {
 			if (NitroRefillImg.fillAmount < 1) {
-				NitroDaltaTime2 += Time.deltaTime;
-				NitroRefillImg.fillAmount = ((NitroDaltaTime2)/heliController.NitroRefillTime)* 1f;
-				NitroDaltaTime1 = (NitroRefillImg.fillAmount)*heliController.NitroBoostTime;
+				NitroRefillDaltaTime += Time.deltaTime;
+				NitroRefillImg.fillAmount = ((NitroRefillDaltaTime)/heliController.NitroRefillTime)* 1f;
+				NitroBoostDaltaTime = (NitroRefillImg.fillAmount)*heliController.NitroBoostTime;
 			}
 		}
 	}
-    float DaltaTime, FlareLoadingValue, NitroDaltaTime1, NitroDaltaTime2,GameCompleteLevelReward,GameFailLevelReward;
+    float DaltaTime, FlareLoadingValue, NitroBoostDaltaTime, NitroRefillDaltaTime,GameCompleteLevelReward,GameFailLevelReward;
 	void toggleAnimation(){
 		destroyRewardTxt.transform.gameObject.GetComponent<Animator> ().SetInteger ("state", 0);
 	}
@@ -776,10 +776,10 @@ public class GameManager : MonoBehaviour {
 			break;
 		case 12:
 			if (!IsFlareLoading) {
-				GameObject[] ind = GameObject.FindGameObjectsWithTag ("enemymissile");
+				GameObject[] enemyMissiles = GameObject.FindGameObjectsWithTag ("enemymissile");
 				Instantiate (flares, new Vector3 (MyPlayer.transform.position.x, MyPlayer.transform.position.y, MyPlayer.transform.position.z), MyPlayer.transform.rotation);
-				for (int i = 0; i < ind.Length; i++) {
-					ind [i].GetComponent<EnemyRocket> ().IsGuidedMissile = false;
+				for (int i = 0; i < enemyMissiles.Length; i++) {
+					enemyMissiles [i].GetComponent<EnemyRocket> ().IsGuidedMissile = false;
 				}
 				MissileAlertImg.SetActive (false);
 				soundManager.PlayMissileAlertSound (0);

@@ -79,7 +79,7 @@ public class HeliWeapons : MonoBehaviour
 	private GameObject targetEnemy;
 	private GameObject newCamera;
 	private GameObject[] tanks;
-	private float tempAngle;
+	private float bestAngle;
 
 	/// <summary>
 	/// Float accumulators for the refill animation; the int counts are taken from them by
@@ -91,7 +91,7 @@ public class HeliWeapons : MonoBehaviour
 	/// <summary>
 	/// Index into TargetedObjects of the best lock candidate, or -1 when none is within 20 degrees.
 	/// </summary>
-	private int AngleNumber;
+	private int bestTargetIndex;
 	private List<GameObject> TargetedObjects = new List<GameObject>();
 
 	[Header("Enter total number of missiles, bullets and bombs")]
@@ -194,7 +194,7 @@ public class HeliWeapons : MonoBehaviour
 	/// <summary>
 	/// Pivot index for the next missile; FireRockets flips it between 0 and 1 after each launch.
 	/// </summary>
-	private int iii;
+	private int missilePivotIndex;
 	public Camera CurrentCamera;
 
 
@@ -609,14 +609,14 @@ public class HeliWeapons : MonoBehaviour
 		}
 
 		// Copies the pivot index before the toggle at the end changes it.
-		int i = iii;
+		int i = missilePivotIndex;
 
 
 		if (currentHitObject)
 		{
 			FireStingMissilePivot[i].transform.LookAt(currentHitObject.transform);
 
-			MissileTemp = (GameObject)Instantiate(Missileprefab, FireStingMissilePivot[i].transform.position,
+			MissileTemp = Instantiate(Missileprefab, FireStingMissilePivot[i].transform.position,
 				Quaternion.Euler(new Vector3(FireStingMissilePivot[i].transform.eulerAngles.x, FireStingMissilePivot[i].transform.eulerAngles.y, FireStingMissilePivot[i].transform.eulerAngles.z)));
 			// A lock from EnemiesDetection takes priority over whatever the camera's sphere cast
 			// hit.
@@ -637,7 +637,7 @@ public class HeliWeapons : MonoBehaviour
 			temp.GetComponent<SelfDestroy>().timeDelay = 5;
 			temp.transform.position = hitForFire.point;
 
-			MissileTemp = (GameObject)Instantiate(Missileprefab, FireStingMissilePivot[i].transform.position,
+			MissileTemp = Instantiate(Missileprefab, FireStingMissilePivot[i].transform.position,
 				Quaternion.Euler(new Vector3(FireStingMissilePivot[i].transform.eulerAngles.x, FireStingMissilePivot[i].transform.eulerAngles.y, FireStingMissilePivot[i].transform.eulerAngles.z)));
 			if (targetEnemy != null)
 				MissileTemp.GetComponent<MissileScript>().target = targetEnemy;
@@ -666,9 +666,9 @@ public class HeliWeapons : MonoBehaviour
 		// The first launch uses pivot 0, the next uses 1, and then they alternate.
 		togglingForMissile = !togglingForMissile;
 		if (togglingForMissile)
-			iii = 1;
+			missilePivotIndex = 1;
 		else
-			iii = 0;
+			missilePivotIndex = 0;
 
 		// A zero wait only defers the coroutine's end to a later frame; the launch has already
 		// happened.
@@ -708,29 +708,29 @@ public class HeliWeapons : MonoBehaviour
 		}
 		if (TargetedObjects.Count > 0)
 		{
-			AngleNumber = -1;
-			tempAngle = 0;
+			bestTargetIndex = -1;
+			bestAngle = 0;
 			for (int i = 0; i < TargetedObjects.Count; i++)
 			{
 				if (TargetedObjects[i] != null)
 				{
-					Vector3 forward = _heli.transform.position - TargetedObjects[i].transform.position;
+					Vector3 targetToHeli = _heli.transform.position - TargetedObjects[i].transform.position;
 					// Negating both vectors gives the angle between this weapon's forward and the
 					// direction to the tank.
-					var angle = Vector3.Angle(transform.forward * -1, forward);
+					var angle = Vector3.Angle(transform.forward * -1, targetToHeli);
 					if (angle < 20)
 					{
-						// A tempAngle of 0 marks that no candidate is held yet; later ones replace
+						// A bestAngle of 0 marks that no candidate is held yet; later ones replace
 						// it only if smaller. With tanks at 15° and 8°, the one at 8° wins.
-						if (tempAngle == 0)
+						if (bestAngle == 0)
 						{
-							tempAngle = angle;
-							AngleNumber = i;
+							bestAngle = angle;
+							bestTargetIndex = i;
 						}
-						if (angle < tempAngle)
+						if (angle < bestAngle)
 						{
-							tempAngle = angle;
-							AngleNumber = i;
+							bestAngle = angle;
+							bestTargetIndex = i;
 						}
 					}
 					else
@@ -744,10 +744,10 @@ public class HeliWeapons : MonoBehaviour
 
 			// Any per-tank null assignment in the loop is overridden here by the best candidate,
 			// if one was found.
-			if (AngleNumber >= 0)
+			if (bestTargetIndex >= 0)
 			{
-				DrawTargetLockon(TargetedObjects[AngleNumber].transform, true, TargetLockedTexture);
-				targetEnemy = TargetedObjects[AngleNumber];
+				DrawTargetLockon(TargetedObjects[bestTargetIndex].transform, true, TargetLockedTexture);
+				targetEnemy = TargetedObjects[bestTargetIndex];
 			}
 			else
 				targetEnemy = null;
