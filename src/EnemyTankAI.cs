@@ -62,8 +62,6 @@ public class EnemyTankAI : MonoBehaviour
     SoundManager soundManager;
     float bombDamage;
 
-    static Dictionary<string, int> abm;
-
     #endregion
     #region method Awake()
 
